@@ -1,0 +1,245 @@
+using UnityEngine;
+using I2.Loc;
+using System.Linq;
+
+public class GoalPresetDataController : SavingDataController {
+
+	private const string CustomSaveKey = "GoalPresetDataCustom";
+
+	public DynamicText choiceText;
+	public OptionCircler sphereQuantity;
+	public OptionCircler playfieldSize;
+	public OptionCircler dodge;
+	public OptionCircler zentralBlast;
+	public OptionCircler goldenGoal;
+
+	int currentPresetIndex;
+
+	int footballIndex = 1;
+	int longFlightIndex = 2;
+	int claustrophobiaIndex = 3;
+	int thrillIndex = 4;
+	int madnessIndex = 5;
+	int custom1Index = 6;
+	int custom2Index = 7;
+	int custom3Index = 8;
+	int custom4Index = 9;
+	int custom5Index = 10;
+
+	public override void reactToSelection (Localize selection, int selectionIndex)
+	{
+		currentPresetIndex = selectionIndex;
+
+		int[] settings = GetPresetSelectionAndSetColor(selectionIndex);
+
+		sphereQuantity.selectOptionByIndex( settings[0] );
+		playfieldSize.selectOptionByIndex( settings[1] );
+		dodge.selectOptionByIndex( settings[2] );
+		zentralBlast.selectOptionByIndex( settings[3] );
+		goldenGoal.selectOptionByIndex( settings[4] );
+	}
+
+	int[] GetCurrentSettings()
+	{
+		return new int[]
+		{
+			sphereQuantity.CurrentSelectionIndex,
+			playfieldSize.CurrentSelectionIndex,
+			dodge.CurrentSelectionIndex,
+			zentralBlast.CurrentSelectionIndex,
+			goldenGoal.CurrentSelectionIndex,
+		};
+	}
+
+	int[] GetPresetSelectionAndSetColor(int selectionIndex)
+	{
+		int sphereQuantityIndex;
+		int playfieldSizeIndex;
+		int dodgeIndex;
+		int zentralBlastIndex;
+		int goldenGoalIndex;
+
+		if (selectionIndex == madnessIndex)
+		{
+			// Madness
+			sphereQuantityIndex = 2;
+			playfieldSizeIndex = 4;
+			dodgeIndex = 0;
+			zentralBlastIndex = 0;
+			goldenGoalIndex = 0;
+			choiceText.color = OptionCircler.highlightNonStandardSelectionColor;
+		} 
+		else if (selectionIndex == longFlightIndex)
+		{			
+			// Long Flight
+			sphereQuantityIndex = 0;
+			playfieldSizeIndex = 1;
+			dodgeIndex = 1;
+			zentralBlastIndex = 0;
+			goldenGoalIndex = 0;
+			choiceText.color = OptionCircler.highlightNonStandardSelectionColor;
+		} 
+		else if (selectionIndex == claustrophobiaIndex)
+		{
+			// Claustrophobia
+			sphereQuantityIndex = 0;
+			playfieldSizeIndex = 3;
+			dodgeIndex = 2;
+			zentralBlastIndex = 1;
+			goldenGoalIndex = 0;
+			choiceText.color = OptionCircler.highlightNonStandardSelectionColor;
+		} 
+		else if (selectionIndex == footballIndex)
+		{		
+			// Football
+			sphereQuantityIndex = 3;
+			playfieldSizeIndex = 0;
+			dodgeIndex = 0;
+			zentralBlastIndex = 1;
+			goldenGoalIndex = 0;
+			choiceText.color = OptionCircler.highlightNonStandardSelectionColor;
+		} 
+		else if (selectionIndex == thrillIndex)
+		{
+			// Thrill
+			sphereQuantityIndex = 3;
+			playfieldSizeIndex = 0;
+			dodgeIndex = 0;
+			zentralBlastIndex = 0;
+			goldenGoalIndex = 1;
+			choiceText.color = OptionCircler.highlightNonStandardSelectionColor;
+		} 
+		else if (selectionIndex == custom1Index) 
+		{	
+			choiceText.color = ArenaPresetDataController.highlightCustomPresetColor;
+			return GetLoadData (1);
+		} 
+		else if (selectionIndex == custom2Index) 
+		{	
+			choiceText.color = ArenaPresetDataController.highlightCustomPresetColor;
+			return GetLoadData (2);
+		} 
+		else if (selectionIndex == custom3Index) 
+		{	
+			choiceText.color = ArenaPresetDataController.highlightCustomPresetColor;
+			return GetLoadData (3);
+		} 
+		else if (selectionIndex == custom4Index) 
+		{	
+			choiceText.color = ArenaPresetDataController.highlightCustomPresetColor;
+			return GetLoadData (4);
+		} 
+		else if (selectionIndex == custom5Index) 
+		{	
+			choiceText.color = ArenaPresetDataController.highlightCustomPresetColor;
+			return GetLoadData (5);
+		} 
+		else
+		{
+			sphereQuantityIndex = 0;
+			playfieldSizeIndex = 0;
+			dodgeIndex = 0;
+			zentralBlastIndex = 0;
+			goldenGoalIndex = 0;
+			choiceText.color = Color.white;
+		}
+		
+		return new int[]
+		{
+			sphereQuantityIndex,
+			playfieldSizeIndex,
+			dodgeIndex,
+			zentralBlastIndex,
+			goldenGoalIndex
+		};
+	}
+
+	public override int getInitialSelection ()
+	{
+		return 0;
+	}
+
+
+	internal override void CustomStart()
+	{
+		//Nothing to do
+	}
+
+	public override void SaveData()
+	{
+		int currentSetting = ownOptionCircler.CurrentSelectionIndex;
+		int customSaveIndex = 0;
+		
+		if (currentSetting == custom1Index) 
+		{
+			customSaveIndex = 1;
+		}
+		else if (currentSetting == custom2Index) 
+		{
+			customSaveIndex = 2;
+		}
+		else if (currentSetting == custom3Index) 
+		{
+			customSaveIndex = 3;
+		}
+		else if (currentSetting == custom4Index) 
+		{
+			customSaveIndex = 4;
+		}
+		else if (currentSetting == custom5Index) 
+		{
+			customSaveIndex = 5;
+		}
+		
+		if (customSaveIndex != 0) 
+		{
+			int[] currentSettings = new int[] {
+				sphereQuantity.CurrentSelectionIndex,
+				playfieldSize.CurrentSelectionIndex,
+				dodge.CurrentSelectionIndex,
+				zentralBlast.CurrentSelectionIndex,
+				goldenGoal.CurrentSelectionIndex
+			};
+			
+			PlayerPrefsX.SetIntArray (getSaveKey (customSaveIndex), currentSettings);
+			PlayerPrefs.Save ();
+		}
+	}
+
+	private string getSaveKey(int customIndex)
+	{
+		return CustomSaveKey + customIndex;
+	}
+
+	private int[] GetLoadData(int customIndex)
+	{
+		string saveKey = getSaveKey (customIndex);
+		int[] loadedPreset;
+		int[] alternativePreset = new int[] {0,0,0,0,0};
+		
+		if (PlayerPrefs.HasKey (saveKey)) 
+		{
+			loadedPreset = PlayerPrefsX.GetIntArray(saveKey);
+			if(loadedPreset != null && loadedPreset.Length == 5)
+			{
+				return loadedPreset;
+			}
+			else
+			{
+				return alternativePreset;
+			}			
+		}
+		else
+		{
+			return alternativePreset;
+		}
+	}
+
+	public override bool SettingsAreModified(){
+		if (currentPresetIndex == custom1Index || currentPresetIndex == custom2Index || currentPresetIndex == custom3Index || currentPresetIndex == custom4Index || currentPresetIndex == custom5Index) {
+			return false;
+		}
+		
+		return !GetPresetSelectionAndSetColor (currentPresetIndex).SequenceEqual(GetCurrentSettings());
+	}
+}

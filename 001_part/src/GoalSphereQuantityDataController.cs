@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using I2.Loc;
+public class GoalSphereQuantityDataController : DataController
+{
+	static SphereQuantityModification sphereQuantity = SphereQuantityModification.standard;
+	public static SphereQuantityModification SphereQuantity
+	{
+		get{
+			return sphereQuantity;	
+		}
+	}
+	
+	public List<SphereQuantityModification> options;
+	
+	public override void reactToSelection (Localize selection, int selectionIndex)
+	{
+		sphereQuantity = options[selectionIndex] ;
+	}
+
+
+	public override int getInitialSelection ()
+	{
+		return 0;
+	}
+	
+	internal override void CustomStart ()
+	{
+	}
+}

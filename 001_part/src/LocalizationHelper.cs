@@ -1,0 +1,5 @@
+using I2.Loc;
+using UnityEngine;
+
+
+public class LocalizationHelper {}

@@ -1,0 +1,4 @@
+using I2.Loc;
+using UnityEngine;
+
+public class LocalizeNowFromEditor : MonoBehaviour { }

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class MenuGoalWall : MonoBehaviour
+{
+    private RageSpline spline;
+
+    public void CustomStart()
+    {
+        spline = GetComponent<RageSpline>();
+    }
+
+    public void updateMeshes()
+    {
+        DensityAndAliasingChooser chooser = DensityAndAliasingChooser.GetGoalChooser();
+        float changesInLocalScaleX = spline.transform.lossyScale.x;
+        float pixelsPerWorldUnit = Screen.height / 500f;
+        float sizeInPixels = changesInLocalScaleX * pixelsPerWorldUnit;
+        DensityAndAliasingData dataChosen = chooser.getBestDensityAndAliasingDataFor(sizeInPixels);
+        spline.VertexDensity = dataChosen.VertexDensity;
+        spline.SetAntialiasingWidth(dataChosen.AliasingWidth);
+        spline.RefreshMesh();
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class ResumeButton : MonoBehaviour {
+
+    public enum Trigger {
+        OnClick=0,
+        OnMouseOver=1,
+        OnMouseOut=2,
+        OnPress=3,
+        OnRelease=4
+    }
+
+	public GameObject pauseMenu;
+	public bool pressed = false;
+    public Trigger trigger = Trigger.OnPress;
+
+    void OnPress(bool isPressed){
+        if(enabled){
+            if(isPressed && trigger == Trigger.OnPress  ||  !isPressed && trigger == Trigger.OnRelease){
+                openPauseMenu();
+            }
+        }
+	}
+	
+	void OnClick(){
+        if(enabled){
+            if(trigger == Trigger.OnClick){
+                openPauseMenu();
+            }
+        }
+	}
+	
+    void openPauseMenu(){
+        GlobalData.unPauseGame();
+		
+		pauseMenu.SetActive(false);
+	}
+	
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class sizeControllerRainbowArena : MonoBehaviour {
+
+	public void init(){
+		//the real awake method is blocked so the initialization of the game is done before all awake methods are called((for correctness)
+		float mapSize = GlobalData.getMapZoom();
+		float newScale = mapSize;
+		transform.localScale = new Vector3( newScale, newScale, 1);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DeletePlayerPrefsOnStart : MonoBehaviour
+{
+    void Start()
+    {
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.Save();
+    }
+}
