@@ -4,10 +4,10 @@ using I2.Loc;
 public enum PlayfieldSizeModifier
 {
 	standard,
-	smaller,
-	wider,
-	higher,
-	lower
+	small,
+	big,
+	tiny,
+	huge
 }
 
 public class ArenaPlayfieldsizeDataController : DataController

@@ -2,14 +2,13 @@ using System.Collections.Generic;
 using I2.Loc;
 
 public enum SphereQuantityModification{
-	zero,
-	quarter,
+	Single,
+	quartered,
 	half,
-	oneAndHalf,
-	double_,
+	More,
+	Masses,
 	standard,
-	monty,
-	crazy
+	Exponential
 }
 
 

@@ -3,10 +3,8 @@ using I2.Loc;
 
 public enum SphereSpawnPositionModification{
 	standard,
-	oneTowardsArenaCenter,
-	twoTowardsArenaCenter,
-	oneTowardsArenaSide,
-	twoTowardsArenaSides
+	center,
+	randomZone
 }
 
 public class ArenaSphereSpawnPositionDataController : DataController

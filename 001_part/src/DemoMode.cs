@@ -85,8 +85,8 @@ public class DemoMode : MonoBehaviour {
 	
 	public static bool InputSimulationEnabled() {
 		// Simulation also needs an existing UniversalGameController whose state is
-		// GameState.Running, so it stops during other states.
-		return demoModeActiveStatic && UniversalGameController.Instance != null && UniversalGameController.Instance.gamestate == GameState.Running && simulateInputs;		
+		// Gamestate.running, so it stops during other states.
+		return demoModeActiveStatic && UniversalGameController.Instance != null && UniversalGameController.Instance.gamestate == UniversalGameController.Gamestate.running && simulateInputs;		
 	}
 	
 	public static bool DyingIsBlocked() {

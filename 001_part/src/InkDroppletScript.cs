@@ -752,7 +752,7 @@ public class InkDroppletScript : ObjectTopLevelScript
 		}
 	}
 	
-	public void followNewAvatar(PlayerAvatarScript newAvatar, bool hadOwnerBefore, bool shouldAddToNewAndRemoveFromOldAvatar, bool blastInduced, bool informGameControllerOfActivationIfNotActivated, bool addedByNormalCollectionByPlayer, BlastScript blast)
+	public void followNewAvatar(PlayerAvatarScript newAvatar, bool hadOwnerBefore, bool shouldAddToNewAndRemoveFromOldAvatar, bool blastInduced, bool informGameControllerOfActivationIfNotActivated, bool addedByNormalCollectionByPlayer, BlastScript blast = null)
 	{
 		if(blastInduced)
 		{

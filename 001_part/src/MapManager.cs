@@ -198,7 +198,7 @@ public class MapManager : MonoBehaviour {
 	}
 	
 	private void activateRainBorderIfNeeded(){
-		if(GlobalData.GameMode==GameMode.RainPractice || (RainCenterWallDataController.RainWallModification==RainWallType.noWall && GlobalData.GameMode == GameMode.RainPlay)){
+		if(GlobalData.GameMode==GameMode.RainPractice || (RainCenterWallDataController.RainWallModification==RainWallModification.off && GlobalData.GameMode == GameMode.RainPlay)){
 			rainStuff.SetActive(true);
 			RainBorder.SetActive(true);
 			RainTriangles.SetActive(true);
@@ -259,7 +259,7 @@ public class MapManager : MonoBehaviour {
 	}
 	
 	public string getRandomMapIdentifier(string currentMap){
-		if(MainMenuController.Instance.GameModeMenuPart==GameModeMenuSelection.Arena){
+		if(MainMenuController.Instance.GameModeMenuPart==MainMenuController.GameModeMenu.Arena){
 			randomMapRequestedForArenaXTimes++;
 		}
 

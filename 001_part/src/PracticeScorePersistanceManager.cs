@@ -108,7 +108,7 @@ public class PracticeScorePersistanceManager : MonoBehaviour
 		return dataStringBuilder.ToString();
 	}
 
-	public void updateScore(int playerNumberIndex, string mapName, int newScore,MainMenuController.GameModeMenu mode, bool calledFromOnlineLeaderboard)
+	public void updateScore(int playerNumberIndex, string mapName, int newScore,MainMenuController.GameModeMenu mode, bool calledFromOnlineLeaderboard = false)
 	{
 		List<int> list = allModeScores[mode.ToString()][mapName];
 		list[playerNumberIndex] = newScore;

@@ -106,7 +106,7 @@ public class ScoreBoardFinalMessage : MonoBehaviour {
         nearlyNewRecord = false; // "one more point for the record!"
 
         string winnerString;
-        if (winnerTeam.TeamNumber == Team.Team1) {
+        if (winnerTeam.TeamNumber == Teams.Team1) {
             winnerString = LocalizationManager.GetTermTranslation(team1Name.Term);
         } else {
             winnerString = LocalizationManager.GetTermTranslation(team2Name.Term);

@@ -1,0 +1,9 @@
+public enum BlastFrequencyModification
+{
+    standard,
+    off,
+    rare,
+    often,
+    veryOften,
+    constant
+}

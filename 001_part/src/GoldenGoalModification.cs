@@ -1,0 +1,5 @@
+public enum GoldenGoalModification
+{
+    On,
+    Off
+}

@@ -1,0 +1,5 @@
+public enum RailsLanguage
+{
+    English,
+    German
+}

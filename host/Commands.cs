@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+// the typed commands: each drives the input the engine reads, steps frames, or prints what is up
+public static class Commands
+{
+    static Vector3 mouse = new Vector3(100, 100, 0);
+
+    public static void Run(string line, TextWriter output)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return;
+        }
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        KeyCode key;
+        switch (words[0])
+        {
+            case "run":
+                int frames;
+                if (int.TryParse(arg, out frames))
+                {
+                    Engine.Step(frames);
+                }
+                else
+                {
+                    output.WriteLine("run needs a number of frames");
+                }
+                break;
+            case "key":
+            case "hold":
+            case "release":
+                if (!Enum.TryParse(arg, true, out key) || int.TryParse(arg, out _))
+                {
+                    output.WriteLine("unknown key " + arg);
+                }
+                else if (words[0] == "key")
+                {
+                    Press(() => Input.SetKey(key, true), () => Input.SetKey(key, false));
+                }
+                else
+                {
+                    Input.SetKey(key, words[0] == "hold");
+                }
+                break;
+            case "button":
+                Press(() => Input.SetButton(arg, true), () => Input.SetButton(arg, false));
+                break;
+            case "click":
+            case "touch":
+                GameObject target = Engine.AllObjects.FirstOrDefault(g => g.name == arg && g.activeInHierarchy);
+                if (target == null)
+                {
+                    output.WriteLine("no active object " + arg);
+                }
+                else if (words[0] == "click")
+                {
+                    Click(target);
+                }
+                else
+                {
+                    Touch(target);
+                }
+                break;
+            case "show":
+                Show(output);
+                break;
+            case "prefs":
+                string file = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+                file = string.IsNullOrEmpty(file) ? "PlayerPrefs.prefs" : file;
+                output.Write(File.Exists(file) ? File.ReadAllText(file) : "");
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                output.WriteLine("unknown command " + words[0]);
+                break;
+        }
+    }
+
+    // down for one frame, up for the next, so Down and Up are each seen once
+    static void Press(Action down, Action up)
+    {
+        down();
+        Engine.Step();
+        up();
+        Engine.Step();
+    }
+
+    // the mouse moves onto the object (the menus take a few frames to notice), hovers, is pressed and let go
+    static void Click(GameObject target)
+    {
+        UICamera.currentTouchID = -1;
+        for (int i = 0; i < 12 && MainMenuController.CurrentControlMethod != ControlMethod.mouse; i++)
+        {
+            Move();
+        }
+        Move();
+        UICamera.Notify(target, "OnHover", true);
+        Engine.Step();
+        Input.SetMouseButton(0, true);
+        UICamera.Notify(target, "OnPress", true);
+        Engine.Step();
+        Input.SetMouseButton(0, false);
+        UICamera.Notify(target, "OnPress", false);
+        UICamera.Notify(target, "OnClick", null);
+        Engine.Step();
+    }
+
+    static void Move()
+    {
+        mouse += new Vector3(7, 5, 0);
+        Input.mousePosition = mouse;
+        Engine.Step();
+    }
+
+    static void Touch(GameObject target)
+    {
+        UICamera.currentTouchID = 0;
+        Vector2 at = target.transform.position;
+        Input.SetTouch(true, at);
+        UICamera.Notify(target, "OnPress", true);
+        Engine.Step();
+        Input.SetTouch(false, at);
+        UICamera.Notify(target, "OnPress", false);
+        UICamera.Notify(target, "OnClick", null);
+        Engine.Step();
+    }
+
+    static void Show(TextWriter o)
+    {
+        string screens = string.Join(", ", Engine.AllObjects.SelectMany(g => g.GetComponents<MenuAnimationControllerUniversal>())
+            .Where(a => a.ScreenParent != null && a.ScreenParent.activeInHierarchy).Select(a => a.ScreenParent.name).Distinct());
+        LoadingScreenMenuController loading = LoadingScreenMenuController.instance;
+        FocusGuardianNormal guardian = loading != null ? loading.LoadingScreenForusGuardian : MainMenuController.Instance != null ? MainMenuController.Instance.currentGuardian : null;
+        o.WriteLine("screen: " + (screens == "" ? "none" : screens));
+        if (guardian != null)
+        {
+            o.WriteLine("guardian: " + guardian.name + (guardian.activated ? " active" : " inactive") + ", focus: " + (guardian.currentFocusHolder != null ? guardian.currentFocusHolder.name : "none"));
+        }
+        UniversalGameController game = UniversalGameController.Instance;
+        o.WriteLine("mode: " + GlobalData.GameMode + ", map: " + (GlobalData.getChosenMapIdentifier() ?? "none") + ", state: " + (game != null ? game.gamestate.ToString() : "none"));
+        o.WriteLine("players: " + string.Join(", ", GlobalData.getPlayers().Select(p => p.Color.getName() + " " + p.Score)));
+        o.WriteLine("music: " + (SoundManager.CurrentMusic ?? "none") + ", last sound: " + (SoundManager.LastSound ?? "none"));
+    }
+}

@@ -1,0 +1,86 @@
+// Stand-in for I2 Localization: the term table from Resources/I2Languages.csv (term, then a column a language), the current language and its change event.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace I2.Loc
+{
+    public delegate void OnLocalizeCallback();
+
+    public static class LocalizationManager
+    {
+        static string currentLanguage = "English (United States)";
+        static List<string> languages;
+        static Dictionary<string, List<string>> terms;
+
+        public static event OnLocalizeCallback OnLocalizeEvent;
+
+        // setting it re-localises everything listening
+        public static string CurrentLanguage
+        {
+            get { return currentLanguage; }
+            set
+            {
+                currentLanguage = value;
+                if (OnLocalizeEvent != null) OnLocalizeEvent();
+            }
+        }
+
+        // the term itself where the table has no text for it
+        public static string GetTermTranslation(string term)
+        {
+            if (terms == null) Load();
+            int column = languages.IndexOf(currentLanguage);
+            List<string> row;
+            if (term != null && column > 0 && terms.TryGetValue(term, out row) && column < row.Count && row[column] != "")
+                return row[column];
+            return term;
+        }
+
+        static void Load()
+        {
+            List<List<string>> rows = ReadCsv(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "I2Languages.csv")));
+            languages = rows[0];
+            terms = new Dictionary<string, List<string>>();
+            for (int i = 1; i < rows.Count; i++) terms[rows[i][0]] = rows[i];
+        }
+
+        // fields split by commas; a quoted field may hold commas, line breaks and doubled quotes
+        static List<List<string>> ReadCsv(string text)
+        {
+            List<List<string>> rows = new List<List<string>>();
+            List<string> row = new List<string>();
+            StringBuilder field = new StringBuilder();
+            bool quoted = false;
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (quoted)
+                {
+                    if (c != '"') field.Append(c);
+                    else if (i + 1 < text.Length && text[i + 1] == '"') field.Append(text[++i]);
+                    else quoted = false;
+                }
+                else if (c == '"') quoted = true;
+                else if (c == ',' || c == '\n')
+                {
+                    row.Add(field.ToString());
+                    field.Clear();
+                    if (c == '\n')
+                    {
+                        rows.Add(row);
+                        row = new List<string>();
+                    }
+                }
+                else if (c != '\r') field.Append(c);
+            }
+            if (field.Length > 0 || row.Count > 0)
+            {
+                row.Add(field.ToString());
+                rows.Add(row);
+            }
+            return rows;
+        }
+    }
+}

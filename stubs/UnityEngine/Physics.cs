@@ -1,0 +1,139 @@
+// Stand-in for the Unity engine: plain physics — bodies move by velocity, overlapping colliders get trigger and collision messages.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Rigidbody : Component
+    {
+        public bool isKinematic;
+        public Vector3 velocity { get; set; }
+        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        internal virtual Bounds WorldBounds => Renderer.BoundsOf(transform);
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+        internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
+        internal override Bounds WorldBounds { get { float r = WorldRadius; return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f); } }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+        internal override Bounds WorldBounds
+        {
+            get
+            {
+                Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+                for (int i = 0; i < 8; i++)
+                    b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1))));
+                return b;
+            }
+        }
+    }
+
+    public class MeshCollider : Collider { }
+
+    public class Collision
+    {
+        public Collider collider;
+        public Rigidbody rigidbody;
+        public GameObject gameObject;
+        public Transform transform;
+    }
+
+    public static class Physics
+    {
+        internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+
+        static bool Live(Collider c) => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy && !c.gameObject.asset;
+        static bool Dynamic(Rigidbody r) => !(r is null) && !r.isKinematic;
+
+        static bool Overlap(Collider a, Collider b)
+        {
+            if (a is SphereCollider sa && b is SphereCollider sb)
+                return (sa.transform.TransformPoint(sa.center) - sb.transform.TransformPoint(sb.center)).magnitude < sa.WorldRadius + sb.WorldRadius;
+            if (b is SphereCollider) return Overlap(b, a);
+            Bounds bb = b.WorldBounds;
+            if (a is SphereCollider s)
+            {
+                Vector3 p = s.transform.TransformPoint(s.center);
+                return (Vector3.Max(bb.min, Vector3.Min(bb.max, p)) - p).magnitude < s.WorldRadius;
+            }
+            Bounds ab = a.WorldBounds;
+            Vector3 d = ab.center - bb.center, e = ab.extents + bb.extents;
+            return Math.Abs(d.x) < e.x && Math.Abs(d.y) < e.y && Math.Abs(d.z) < e.z;
+        }
+
+        internal static void Step(float dt)
+        {
+            foreach (Rigidbody r in Engine.comps.OfType<Rigidbody>().ToArray())
+                if (!r.destroyed && !r.isKinematic && r.gameObject.activeInHierarchy && !r.gameObject.asset) r.position += r.velocity * dt;
+
+            Collider[] all = Engine.comps.OfType<Collider>().Where(Live).ToArray();
+            Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                {
+                    Collider a = all[i], b = all[j];
+                    Rigidbody ra = bodies[i], rb = bodies[j];
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if ((ra is null && rb is null) || ReferenceEquals(ra, rb) || (!trigger && !Dynamic(ra) && !Dynamic(rb)) || !Overlap(a, b)) continue;
+                    now.Add((a, b));
+                    if (trigger)
+                    {
+                        if (!contacts.Contains((a, b))) { Send(a, ra, "OnTriggerEnter", b); Send(b, rb, "OnTriggerEnter", a); }
+                        continue;
+                    }
+                    Bounce(ra, a, b);
+                    Bounce(rb, b, a);
+                    string msg = contacts.Contains((a, b)) ? "OnCollisionStay" : "OnCollisionEnter";
+                    Send(a, ra, msg, Hit(b, rb));
+                    Send(b, rb, msg, Hit(a, ra));
+                }
+            foreach ((Collider a, Collider b) in contacts)
+                if (!now.Contains((a, b)) && Live(a) && Live(b))
+                {
+                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if (a.isTrigger || b.isTrigger) { Send(a, ra, "OnTriggerExit", b); Send(b, rb, "OnTriggerExit", a); }
+                    else { Send(a, ra, "OnCollisionExit", Hit(b, rb)); Send(b, rb, "OnCollisionExit", Hit(a, ra)); }
+                }
+            contacts.Clear();
+            contacts.UnionWith(now);
+        }
+
+        // a moving body heading into the other is reflected about the line between their centres
+        static void Bounce(Rigidbody r, Collider self, Collider other)
+        {
+            if (!Dynamic(r)) return;
+            Vector3 n = (self.WorldBounds.center - other.WorldBounds.center).normalized;
+            float d = Vector3.Dot(r.velocity, n);
+            if (d < 0f) r.velocity -= 2f * d * n;
+        }
+
+        static Collision Hit(Collider c, Rigidbody r)
+        {
+            GameObject g = r is null ? c.gameObject : r.gameObject;
+            return new Collision { collider = c, rigidbody = r, gameObject = g, transform = g.transform };
+        }
+
+        static void Send(Collider c, Rigidbody r, string message, object arg)
+        {
+            c.gameObject.SendMessage(message, arg);
+            if (!(r is null) && r.gameObject != c.gameObject) r.gameObject.SendMessage(message, arg);
+        }
+    }
+}
