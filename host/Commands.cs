@@ -137,13 +137,14 @@ public static class Commands
             .Where(a => a.ScreenParent != null && a.ScreenParent.activeInHierarchy).Select(a => a.ScreenParent.name).Distinct());
         LoadingScreenMenuController loading = LoadingScreenMenuController.instance;
         FocusGuardianNormal guardian = loading != null ? loading.LoadingScreenForusGuardian : MainMenuController.Instance != null ? MainMenuController.Instance.currentGuardian : null;
-        o.WriteLine("screen: " + (screens == "" ? "none" : screens));
+        UniversalGameController game = UniversalGameController.Instance;
+        bool playing = game != null && game.gameObject.activeInHierarchy;
+        o.WriteLine("screen: " + (screens == "" ? "none" : screens) + (playing ? ", game" : ""));
         if (guardian != null)
         {
             o.WriteLine("guardian: " + guardian.name + (guardian.activated ? " active" : " inactive") + ", focus: " + (guardian.currentFocusHolder != null ? guardian.currentFocusHolder.name : "none"));
         }
-        UniversalGameController game = UniversalGameController.Instance;
-        o.WriteLine("mode: " + GlobalData.GameMode + ", map: " + (GlobalData.getChosenMapIdentifier() ?? "none") + ", state: " + (game != null ? game.gamestate.ToString() : "none"));
+        o.WriteLine("mode: " + GlobalData.GameMode + ", map: " + (GlobalData.getChosenMapIdentifier() ?? "none") + ", state: " + (playing ? game.gamestate.ToString() : "none"));
         o.WriteLine("players: " + string.Join(", ", GlobalData.getPlayers().Select(p => p.Color.getName() + " " + p.Score)));
         o.WriteLine("music: " + (SoundManager.CurrentMusic ?? "none") + ", last sound: " + (SoundManager.LastSound ?? "none"));
     }

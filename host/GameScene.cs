@@ -51,7 +51,8 @@ public static partial class Scenes
         micro.background = Spline("background", micro.mover);
         micro.button = Make<MicroButtonCollider>("button", micro.mover);
         micro.button.masterMicroButton = micro;
-        Add<BoxCollider>(micro.button.gameObject);
+        // the touch grid lies on its own layer in the editor; as a trigger it turns nothing in the game
+        Add<BoxCollider>(micro.button.gameObject).isTrigger = true;
         touch.bigTouchButtonOriginal = Add<BigTouchButton>(Engine.CreatePrefab("bigTouchButtonOriginal"));
         touch.bigTouchButtonOriginal.bigBackground = Spline("bigBackground", touch.bigTouchButtonOriginal.gameObject);
     }
@@ -131,10 +132,12 @@ public static partial class Scenes
         s.backgroundPanel = m.noTouchscreenBackgroundManager;
 
         FreeForAllScoreLabel label = Make<FreeForAllScoreLabel>("freeForAllScoreLabelPrefab", board.gameObject);
-        Set(label, "BonusScoreLabelParent", Go("BonusScoreLabelParent", label.gameObject));
-        Set(label, "BonusScoreNewPointsLabel", Text("BonusScoreNewPointsLabel", label.transform.GetChild(0).gameObject));
-        Set(label, "CurrentScoreLabelParent", Go("CurrentScoreLabelParent", label.gameObject));
-        DynamicText score = Text("CurrentScoreDynamicText", label.transform.GetChild(1).gameObject);
+        GameObject bonus = Go("BonusScoreLabelParent", label.gameObject);
+        Set(label, "BonusScoreLabelParent", bonus);
+        Set(label, "BonusScoreNewPointsLabel", Text("BonusScoreNewPointsLabel", bonus));
+        GameObject current = Go("CurrentScoreLabelParent", label.gameObject);
+        Set(label, "CurrentScoreLabelParent", current);
+        DynamicText score = Text("CurrentScoreDynamicText", current);
         Set(label, "CurrentScoreDynamicText", score);
         label.CurrentScoreDynamicTextAddon = Add<DynamicTextAddon>(score.gameObject);
         Set(label, "background", Spline("background", label.gameObject));

@@ -15,6 +15,7 @@ public static partial class Scenes
 
         MainMenuController m = Make<MainMenuController>("MainMenuController", null);
         m.audioManager = Make<AudioManager>("audioManager", null);
+        m.oneSwitchManager = Make<OneSwitchManager>("oneSwitchManager", null);
         m.globalVariablesSetter = Globals();
         m.theWholeMenu = Go("theWholeMenu", null);
         m.PauseGui = Go("PauseGui", null);
@@ -53,7 +54,6 @@ public static partial class Scenes
         g.initialFocusHolder = g.possibleFocusHolders[0];
         g.quitButton = m.Main_Quit_Button_Button;
         g.rememberLastFocusHolder = true;
-        g.onlyActivateIfAlreadyInFocus = true;
     }
 
     // play and practice: one button per mode and a strip that describes the highlighted one
@@ -135,6 +135,7 @@ public static partial class Scenes
         FocusGuardianNormal g = m.DescriptionLoadingGuardian = Guardian("DescriptionLoadingGuardian", s, a);
         ButtonNormal start = Button("DescripionLoading_Start_Button", a.onlyRightMovingObject, g, "Loading/Start Game");
         m.DescripionLoading_Start_Button = start.gameObject;
+        Chain(start);
         g.initialFocusHolder = start;
         g.alwaysActivateInitialFocusHolderOnPress = true;
         a.loadingDescriptionButton = Combiner("loadingDescriptionButton", a.onlyRightMovingObject, start);
@@ -163,10 +164,10 @@ public static partial class Scenes
         g.backButton = m.GamePause_Resume_Button;
         g.reactToUserBackAction = true;
 
-        s = Go("GameScreenParent", null, false);
-        a = m.fadeInAndOutOfGameAnimationController = Animation("fadeInAndOutOfGameAnimationController", null, s);
+        a = m.fadeInAndOutOfGameAnimationController = Animation("fadeInAndOutOfGameAnimationController", null, null);
+        a.ScreenParent = a.gameObject;
         a.isFadeInAndOutOfGameController = true;
-        a.OverlayZoomGraphic = Spline("OverlayZoomGraphic", s).gameObject;
+        a.OverlayZoomGraphic = Spline("OverlayZoomGraphic", a.gameObject).gameObject;
         a.overlayZoomGraphicLocalScaleScaleFactor = 4;
     }
 }

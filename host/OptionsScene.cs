@@ -16,6 +16,7 @@ public static partial class Scenes
         GameObject s = m.OptionsScreenParent = Go("OptionsScreenParent", m.theWholeMenu);
         MenuAnimationControllerUniversal a = m.optionsMainAnimationController = Animation("optionsMainAnimationController", s, s);
         OptionsMenuSelector o = m.optionMenuSelector = Make<OptionsMenuSelector>("optionMenuSelector", s);
+        m.mapSelectAnimationController.modifierDisplay.optionsMenuSelector = o;
 
         GameObject group = Go("MainMenuOptions", s);
         o.mainMenuObjects.Add(group);
@@ -23,17 +24,22 @@ public static partial class Scenes
         LanguageDataController language = Make<LanguageDataController>("LanguageSpinner", group);
         language.languageOptions = new List<RailsLanguage> { RailsLanguage.English, RailsLanguage.German };
         Circler(language, g, "Options/Language", "Language/English", "Language/German");
-        Make<MusicVolumeDataController>("MusicVolumeSpinner", group).audioManager = m.audioManager;
-        Circler(group.GetComponentInChildren<MusicVolumeDataController>(), g, "Options/Music Volume", Values(0, 1, 11));
-        Make<SoundVolumeDataController>("SoundVolumeSpinner", group).audioManager = m.audioManager;
-        Circler(group.GetComponentInChildren<SoundVolumeDataController>(), g, "Options/Sound Volume", Values(0, 1, 11));
-        Circler(Make<ButtonBorderWidthDataController>("BorderWidthSpinner", group), g, "Options/Button Border", Values(0, 2, 6));
-        Circler(Make<AxisAsInputDataController>("AxisInputSpinner", group), g, "Options/Axis As Buttons", onOff);
+        MusicVolumeDataController music = Make<MusicVolumeDataController>("MusicVolumeSpinner", group);
+        music.audioManager = m.audioManager;
+        Circler(music, g, "Options/Music Volume", Values(0, 1, 11));
+        SoundVolumeDataController sound = Make<SoundVolumeDataController>("SoundVolumeSpinner", group);
+        sound.audioManager = m.audioManager;
+        Circler(sound, g, "Options/Sound Volume", Values(0, 1, 11));
+        OneSwitchManager os = m.oneSwitchManager;
+        os.BorderWidthSpinner = Circler(Make<ButtonBorderWidthDataController>("BorderWidthSpinner", group), g, "Options/Button Border", Values(0, 2, 6));
+        os.AxisInputSpinner = Circler(Make<AxisAsInputDataController>("AxisInputSpinner", group), g, "Options/Axis As Buttons", onOff);
         Circler(Make<CollisionSoundDataController>("CollisionSoundSpinner", group), g, "Options/Collision Sound", onOff);
-        Make<ScreenRotationDataController>("ScreenRotationSpinner", group).mainMenuController = m;
-        Circler(group.GetComponentInChildren<ScreenRotationDataController>(), g, "Options/Screen Rotation", onOff);
+        ScreenRotationDataController rotation = Make<ScreenRotationDataController>("ScreenRotationSpinner", group);
+        rotation.mainMenuController = m;
+        Circler(rotation, g, "Options/Screen Rotation", onOff);
         m.Options_Back_Button = Button("Options_Back_Button", group, g, "Menu/Back").gameObject;
         OptionsGuardian(g, null);
+        OneSwitchSpinners(os, group, g);
 
         Modifiers(m, o, "Arena", out o.ArenaGuardian, out o.ArenaDataController, out m.Options_Back_ButtonArena);
         Modifiers(m, o, "Trails", out o.TrailsGuardian, out o.TrailsDataController, out m.Options_Back_ButtonTrails);
@@ -42,21 +48,15 @@ public static partial class Scenes
     }
 
     // the one-switch spinners stand in for two of the main settings while that mode is on
-    static void OneSwitchSpinners(OneSwitchManager os, MainMenuController m)
+    static void OneSwitchSpinners(OneSwitchManager os, GameObject group, FocusGuardianNormal g)
     {
-        GameObject group = m.optionMenuSelector.mainMenuObjects[0];
-        FocusGuardianNormal g = m.OptionsMainGuardian;
         os.optionsMenuFocusGuardian = g;
-        os.BorderWidthSpinner = group.transform.Find("BorderWidthSpinner").GetComponent<OptionCircler>();
-        os.AxisInputSpinner = group.transform.Find("AxisInputSpinner").GetComponent<OptionCircler>();
         OneSwitchScanningSpeedController speed = Make<OneSwitchScanningSpeedController>("OSE_ScanningSpeedSpinner", group, false);
         speed.oneSwitchManager = os;
         os.OSE_ScanningSpeedSpinner = Circler(speed, g, "Options/Scanning Speed", "Value/0.5", "Value/0.75", "Value/1", "Value/1.25", "Value/1.5", "Value/1.75", "Value/2");
         OneSwitchInputDelayDataController delay = Make<OneSwitchInputDelayDataController>("OSE_InputDelaySpinner", group, false);
         delay.oneSwitchManager = os;
         os.OSE_InputDelaySpinner = Circler(delay, g, "Options/Input Delay", "Value/0", "Value/0.05", "Value/0.1", "Value/0.15", "Value/0.2", "Value/0.25", "Value/0.3");
-        g.possibleFocusHolders.Remove(os.OSE_ScanningSpeedSpinner);
-        g.possibleFocusHolders.Remove(os.OSE_InputDelaySpinner);
         os.OSE_ScanningSpeedSpinner.selectOnUp = os.BorderWidthSpinner.selectOnUp;
         os.OSE_ScanningSpeedSpinner.selectOnDown = os.BorderWidthSpinner.selectOnDown;
         os.OSE_InputDelaySpinner.selectOnUp = os.AxisInputSpinner.selectOnUp;
@@ -206,12 +206,8 @@ public static partial class Scenes
 
     static List<BlastFrequencyModification> Blasts(int count)
     {
-        List<BlastFrequencyModification> list = new List<BlastFrequencyModification>();
-        foreach (BlastFrequencyModification b in System.Enum.GetValues(typeof(BlastFrequencyModification)))
-        {
-            list.Add(b);
-        }
-        return list.GetRange(0, count);
+        return new List<BlastFrequencyModification> { BlastFrequencyModification.standard, BlastFrequencyModification.off, BlastFrequencyModification.rare,
+            BlastFrequencyModification.often, BlastFrequencyModification.veryOften, BlastFrequencyModification.constant }.GetRange(0, count);
     }
 
     static List<GoldenGoalModification> GoldenGoals()

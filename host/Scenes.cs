@@ -43,6 +43,7 @@ public static partial class Scenes
         g.alwaysActivateInitialFocusHolderOnPress = true;
         c.LoadingScreenForusGuardian = g;
         ButtonNormal start = Button("LoadingScreen_Start_Button", right, g, "Loading/Press Start");
+        Chain(start);
         g.initialFocusHolder = start;
         c.LoadingScreen_Start_Button = start.gameObject;
         a.loadingDescriptionButton = Combiner("startButtonCombiner", right, start);

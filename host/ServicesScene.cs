@@ -112,7 +112,7 @@ public static partial class Scenes
             c.trailComponents.Add(Trail("trailComponent" + (i + 1), c.gameObject, c.avatar));
         }
 
-        OneSwitchManager os = m.oneSwitchManager = Make<OneSwitchManager>("oneSwitchManager", null);
+        OneSwitchManager os = m.oneSwitchManager;
         os.firstMenuAnimationController = m.firstMenuAnimationController;
         os.gameController = m.universalGameController;
         os.playerSelectionFocusGuardian = m.PlayerSelectionGuardian;
@@ -131,7 +131,6 @@ public static partial class Scenes
         os.ModeActive_PlayerSelectAdvice = Term("OneSwitch/Player Select Advice", terms);
         os.ModeActive_PauseGameAdvice = Term("OneSwitch/Pause Game Advice", terms);
         Set(os, "space", Add<SingleKeyPressManager>(os.gameObject));
-        OneSwitchSpinners(os, m);
         OneSwitchSpacePlayerSelector space = os.oneSwitchSpacePlayerSelector = Make<OneSwitchSpacePlayerSelector>("oneSwitchSpacePlayerSelector", m.PlayerSelectScreenParent, false);
         space.guardian = m.PlayerSelectionGuardian;
         space.textsToModify.Add(Text("text", space.gameObject));

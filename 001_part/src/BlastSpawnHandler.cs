@@ -58,6 +58,26 @@ public class BlastSpawnHandler : MonoBehaviour
     //0 means no blasts
     private float getSecondsBetweenBlasts(BlastFrequencyModification frequency)
     {
+        if (frequency == BlastFrequencyModification.off)
+        {
+            return 0f;
+        }
+        else if (frequency == BlastFrequencyModification.rare)
+        {
+            return secondsBetweenBlastsStandard * 2f;
+        }
+        else if (frequency == BlastFrequencyModification.often)
+        {
+            return secondsBetweenBlastsStandard / 2f;
+        }
+        else if (frequency == BlastFrequencyModification.veryOften)
+        {
+            return secondsBetweenBlastsStandard / 4f;
+        }
+        else if (frequency == BlastFrequencyModification.constant)
+        {
+            return secondsBetweenBlastsStandard / 12f;
+        }
         return secondsBetweenBlastsStandard;
     }
 
