@@ -95,6 +95,7 @@ public static partial class Scenes
         return b;
     }
 
+    // a screen's animation: it moves the screen in and out and tells the menu when it is done
     static MenuAnimationControllerUniversal Animation(string name, GameObject parent, GameObject screen)
     {
         MenuAnimationControllerUniversal a = Make<MenuAnimationControllerUniversal>(name, parent);
@@ -102,11 +103,8 @@ public static partial class Scenes
         a.animationDurationAppearTotal = 0.3f;
         a.animationDurationDisappearTotal = 0.3f;
         a.longerAnimationDurationAppearTotal = 0.6f;
-        a.longerAnimationDurationDisappearTotal = 0.6f;
-        a.onlyPauseMoveRightDisappearContinueDuration = 0.3f;
         a.blackBorderWidthAt480 = 6;
         a.blackBorderWidthAt1080 = 10;
-        a.fadingCurve = Curve();
         return a;
     }
 }

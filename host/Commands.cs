@@ -6,8 +6,6 @@ using UnityEngine;
 // the typed commands: each drives the input the engine reads, steps frames, or prints what is up
 public static class Commands
 {
-    static Vector3 mouse = new Vector3(100, 100, 0);
-
     public static void Run(string line, TextWriter output)
     {
         string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -95,11 +93,13 @@ public static class Commands
     static void Click(GameObject target)
     {
         UICamera.currentTouchID = -1;
-        for (int i = 0; i < 12 && MainMenuController.CurrentControlMethod != ControlMethod.mouse; i++)
+        int frames = 0;
+        do
         {
-            Move();
+            Input.mousePosition += new Vector3(7, 5, 0);
+            Engine.Step();
         }
-        Move();
+        while (MainMenuController.CurrentControlMethod != ControlMethod.mouse && ++frames < 12);
         UICamera.Notify(target, "OnHover", true);
         Engine.Step();
         Input.SetMouseButton(0, true);
@@ -108,13 +108,6 @@ public static class Commands
         Input.SetMouseButton(0, false);
         UICamera.Notify(target, "OnPress", false);
         UICamera.Notify(target, "OnClick", null);
-        Engine.Step();
-    }
-
-    static void Move()
-    {
-        mouse += new Vector3(7, 5, 0);
-        Input.mousePosition = mouse;
         Engine.Step();
     }
 
@@ -146,6 +139,11 @@ public static class Commands
         }
         o.WriteLine("mode: " + GlobalData.GameMode + ", map: " + (GlobalData.getChosenMapIdentifier() ?? "none") + ", state: " + (playing ? game.gamestate.ToString() : "none"));
         o.WriteLine("players: " + string.Join(", ", GlobalData.getPlayers().Select(p => p.Color.getName() + " " + p.Score)));
+        OneSwitchManager os = OneSwitchManager.Instance;
+        if (os != null && (os.topLeftLabel.gameObject.activeSelf || os.topRightLabel.gameObject.activeSelf))
+        {
+            o.WriteLine("one-switch: " + (os.topLeftLabel.gameObject.activeSelf ? os.topLeftLabel.GetText().Trim() : "") + " | " + (os.topRightLabel.gameObject.activeSelf ? os.topRightLabel.GetText() : ""));
+        }
         o.WriteLine("music: " + (SoundManager.CurrentMusic ?? "none") + ", last sound: " + (SoundManager.LastSound ?? "none"));
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using I2.Loc;
 using UnityEngine;
 
 // what plays a game: the controller with its spawners, circles and walls, the score board and the touch grid

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 // the level collection and the map select screen that shows a copy of it

@@ -148,6 +148,7 @@ public static partial class Scenes
         MenuAnimationControllerUniversal a = m.GamePauseMainAnimationController = Animation("GamePauseMainAnimationController", s, s);
         a.gamePauseScreenAnimationController = true;
         a.onlyMoveInNoZoomIn = true;
+        a.onlyPauseMoveRightDisappearContinueDuration = 0.3f;
         a.gameController = m.universalGameController;
         a.teachPlayerToPauseByTouch = m.universalGameController.teachPlayerToPauseByTouch;
         a.objectsMovingRight.Add(panel);

@@ -6,6 +6,19 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        Start(args);
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            Commands.Run(line, Console.Out);
+        }
+    }
+
+    // --scene NAME starts another scene (StartMainMenuScene is the boot path), --demo turns demo mode on,
+    // --mobile makes the platform Android
+    public static void Start(params string[] args)
+    {
+        Engine.Reset();
         string first = "LoadingScene";
         bool demo = false;
         for (int i = 0; i < args.Length; i++)
@@ -25,10 +38,5 @@ public static class Program
         }
         Scenes.Register(demo);
         Engine.LoadScene(first);
-        string line;
-        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
-        {
-            Commands.Run(line, Console.Out);
-        }
     }
 }

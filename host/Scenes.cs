@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 // the game's scenes, built in code as the editor would have saved them

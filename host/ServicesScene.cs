@@ -44,8 +44,10 @@ public static partial class Scenes
         PlayerSelectScreen p = m.playerSelector = g.playerSelectController = Make<PlayerSelectScreen>("playerSelector", s);
         p.firstRowPosition = new Vector3(0, 150, 0);
         p.infoText = a.playerSelectInfoText = Make<PlayerSelectInfoText>("playerSelectInfoText", s);
-        p.infoText.FreeForAll = Term("PlayerSelect/Free For All", Text("FreeForAll", p.infoText.gameObject).gameObject).transform.parent.gameObject;
-        p.infoText.Team = Term("PlayerSelect/Teams", Text("Team", p.infoText.gameObject).gameObject).transform.parent.gameObject;
+        p.infoText.FreeForAll = Text("FreeForAll", p.infoText.gameObject).gameObject;
+        Term("PlayerSelect/Free For All", p.infoText.FreeForAll);
+        p.infoText.Team = Text("Team", p.infoText.gameObject).gameObject;
+        Term("PlayerSelect/Teams", p.infoText.Team);
         PlayerIndicator2 row = p.playerIndicatorOriginal = Make<PlayerIndicator2>("playerIndicatorOriginal", p.gameObject);
         row.keyColorLabel = Text("keyColorLabel", row.gameObject);
         row.keyKeyLabel = Text("keyKeyLabel", row.gameObject);

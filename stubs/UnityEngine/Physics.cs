@@ -115,11 +115,13 @@ namespace UnityEngine
             contacts.UnionWith(now);
         }
 
-        // a moving body heading into the other is reflected about the line between their centres
+        // a moving body heading into the other is reflected about the normal at the other's closest point
         static void Bounce(Rigidbody r, Collider self, Collider other)
         {
             if (!Dynamic(r)) return;
-            Vector3 n = (self.WorldBounds.center - other.WorldBounds.center).normalized;
+            Bounds o = other.WorldBounds;
+            Vector3 c = self.WorldBounds.center, p = new Vector3(Mathf.Clamp(c.x, o.min.x, o.max.x), Mathf.Clamp(c.y, o.min.y, o.max.y), Mathf.Clamp(c.z, o.min.z, o.max.z));
+            Vector3 n = (c - (p == c ? o.center : p)).normalized;
             float d = Vector3.Dot(r.velocity, n);
             if (d < 0f) r.velocity -= 2f * d * n;
         }
