@@ -7,6 +7,7 @@ static class Player
     public static string Start(string scene = "LoadingScene", bool demo = false)
     {
         Engine.Reset();
+        GlobalData.GameMode = GameMode.ArenaPlay;
         Scenes.Register(demo);
         Engine.LoadScene(scene);
         return Do("run 120");
