@@ -49,6 +49,7 @@ public static class Commands
                 break;
             case "click":
             case "touch":
+                NameTouchButtons();
                 GameObject target = Engine.AllObjects.FirstOrDefault(g => g.name == arg && g.activeInHierarchy);
                 if (target == null)
                 {
@@ -111,6 +112,15 @@ public static class Commands
         Engine.Step();
     }
 
+    // each micro button of the ring is named after the big touch button it presses now: TouchButton1 to TouchButton12
+    static void NameTouchButtons()
+    {
+        foreach (MicroButtonCollider c in Engine.AllObjects.SelectMany(g => g.GetComponents<MicroButtonCollider>()))
+        {
+            c.name = "TouchButton" + (c.masterMicroButton.BigButtonMaster.getID() + 1);
+        }
+    }
+
     static void Touch(GameObject target)
     {
         UICamera.currentTouchID = 0;
@@ -139,6 +149,16 @@ public static class Commands
         }
         o.WriteLine("mode: " + GlobalData.GameMode + ", map: " + (GlobalData.getChosenMapIdentifier() ?? "none") + ", state: " + (playing ? game.gamestate.ToString() : "none"));
         o.WriteLine("players: " + string.Join(", ", GlobalData.getPlayers().Select(p => p.Color.getName() + " " + p.Score)));
+        ScoreBoardFinalMessage banner = playing ? game.scoreBoard.scoreLabels.finalMessage : null;
+        if (banner != null && banner.gameObject.activeInHierarchy)
+        {
+            o.WriteLine("banner: " + banner.winnerName.GetText() + " / " + banner.secondLine.GetText());
+        }
+        MapSelectScoreTables tables = MainMenuController.Instance != null ? MainMenuController.Instance.mapPresenter.scoreTables : null;
+        if (tables != null && tables.gameObject.activeInHierarchy)
+        {
+            o.WriteLine("records: " + string.Join(", ", tables.scoreLabels.Select((l, i) => (i + 1) + ":" + l.GetText()).Where(s => !s.EndsWith(":"))));
+        }
         OneSwitchManager os = OneSwitchManager.Instance;
         if (os != null && (os.topLeftLabel.gameObject.activeSelf || os.topRightLabel.gameObject.activeSelf))
         {

@@ -18,7 +18,7 @@ public class AudioManager : MonoBehaviour
 
     SoundConnection menuConnection, gameConnection;
     MusicEvent currentMusic;
-    bool fullVolumeAllowed, inBackground;
+    bool fullVolumeAllowed, inBackground, paused;
 
     public void CustomStart()
     {
@@ -124,8 +124,17 @@ public class AudioManager : MonoBehaviour
     public void UserRequestedGameQuit_LeaveGame() { PlaySound(); }
     public void GameRestart_LeaveLastGame() { PlaySound(); }
     public void GameRestart_NewGameAppearing() { PlaySound(); }
-    public void GamePaused() { PlaySound(); }
-    public void GameResumedAfterPause() { PlaySound(); }
+    public void GamePaused() { paused = true; PlaySound(); }
+
+    //the menus also unpause on entering mode select; only a pause that was on is heard ending
+    public void GameResumedAfterPause()
+    {
+        if (paused)
+        {
+            PlaySound();
+        }
+        paused = false;
+    }
 
     public void GameStartCountdownUpdated(int value, bool isFirst, bool isGo) { PlaySound(); }
     public void GameResumeCountdownUpdated(int value, bool isFirst, bool isGo) { PlaySound(); }

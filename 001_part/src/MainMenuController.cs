@@ -1362,7 +1362,7 @@ public class MainMenuController : MonoBehaviour
 	
 	private void goto_ModeSelection_From_MapSelection()
 	{
-		ModeSelectionScreenParent.SetActive(true);
+		(generalMode == GeneralModeMenu.Play ? ModeSelectionScreenParent : ModeSelectionTrainingScreenParent).SetActive(true);
 		
 		currentGuardian.deactivate();
 		

@@ -1,0 +1,51 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+    [Fact]
+    public void KeysLeadToTheMapSelectionOfArenaPlayAndBackToTheMainMenu()
+    {
+        Player.ToMainMenu();
+        string shown = Player.Do("key Return", "run 60", "show", "key Return", "run 60", "show");
+        Assert.Contains("screen: ModeSelectionScreenParent\nguardian: ModeSelectionGuardian active, focus: Mode_Arena_Button", shown.Replace("\r", ""));
+        Assert.Contains("screen: LevelSelectScreenParent\nguardian: MapSelectionGuardian active", shown.Replace("\r", ""));
+        Assert.Contains("mode: ArenaPlay", shown);
+        Assert.Contains("music: MainMenuMusic0, last sound: MenuScreenAppearAnimation", shown);
+        shown = Player.Do("key Escape", "run 60", "key Escape", "run 60", "show");
+        Assert.Contains("screen: FirstScreenParent\nguardian: FirstScreenGuardian active, focus: Main_Play_Button", shown.Replace("\r", ""));
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    // back from the practice map selection shows the practice modes alone, not the play modes too
+    [Fact]
+    public void ClickAndGamepadBackFromPracticeMapSelectionShowOnlyThePracticeModes()
+    {
+        Player.ToMainMenu();
+        Player.Do("click Main_Practice_Button", "run 60", "click ModeTraining_Trails_Button", "run 60");
+        Assert.Equal(GameMode.TrailsPractice, GlobalData.GameMode);
+        Assert.Contains("screen: ModeSelectionTrainingScreenParent\n", Player.Do("click MapSelect_Back_Button", "run 60", "show").Replace("\r", ""));
+        Assert.Contains("screen: FirstScreenParent\n", Player.Do("button Pause Button", "run 60", "show").Replace("\r", ""));
+    }
+
+    [Fact]
+    public void StartWithOnePlayerInPlayFlashesTheHintAndStays()
+    {
+        Player.ToMainMenu();
+        Player.Do("button Menu Button", "run 60", "button Menu Button", "run 60", "button Menu Button", "run 60", "key A", "run 10", "key Return");
+        GameObject hint = MainMenuController.Instance.playerSelector.infoText.gameObject;
+        bool[] seen = Enumerable.Range(0, 20).Select(i => { Engine.Step(); return hint.activeSelf; }).ToArray();
+        Assert.Contains(false, seen);
+        Assert.Contains(true, seen);
+        Assert.Contains("screen: PlayerSelectScreenParent", Player.Do("run 60", "show"));
+    }
+
+    [Fact]
+    public void EscapeOnTheMainMenuFocusesQuitAndReturnEndsTheProgram()
+    {
+        Player.ToMainMenu();
+        Player.Do("key Escape", "key Return");
+        Assert.True(Engine.QuitRequested);
+    }
+}
