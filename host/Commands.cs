@@ -145,10 +145,13 @@ public static class Commands
         o.WriteLine("screen: " + (screens == "" ? "none" : screens) + (playing ? ", game" : ""));
         if (guardian != null)
         {
-            o.WriteLine("guardian: " + guardian.name + (guardian.activated ? " active" : " inactive") + ", focus: " + (guardian.currentFocusHolder != null ? guardian.currentFocusHolder.name : "none"));
+            MenuItemInterface item = guardian.currentFocusHolder;
+            DynamicText text = item is OptionCircler ? ((OptionCircler)item).choiceText : item is ButtonNormal ? ((ButtonNormal)item).dynamicLabel : null;
+            o.WriteLine("guardian: " + guardian.name + (guardian.activated ? " active" : " inactive") + ", focus: " + (item != null ? item.name : "none") + (text != null ? " \"" + text.GetText() + "\"" : ""));
         }
         o.WriteLine("mode: " + GlobalData.GameMode + ", map: " + (GlobalData.getChosenMapIdentifier() ?? "none") + ", state: " + (playing ? game.gamestate.ToString() : "none"));
         o.WriteLine("players: " + string.Join(", ", GlobalData.getPlayers().Select(p => p.Color.getName() + " " + p.Score)));
+        PlayLines.Write(o, playing ? game : null);
         ScoreBoardFinalMessage banner = playing ? game.scoreBoard.scoreLabels.finalMessage : null;
         if (banner != null && banner.gameObject.activeInHierarchy)
         {
@@ -163,6 +166,10 @@ public static class Commands
         if (os != null && (os.topLeftLabel.gameObject.activeSelf || os.topRightLabel.gameObject.activeSelf))
         {
             o.WriteLine("one-switch: " + (os.topLeftLabel.gameObject.activeSelf ? os.topLeftLabel.GetText().Trim() : "") + " | " + (os.topRightLabel.gameObject.activeSelf ? os.topRightLabel.GetText() : ""));
+        }
+        if (playing && game.teachPlayerToPauseByTouch.IsShowing())
+        {
+            o.WriteLine("hint: tap here to pause");
         }
         o.WriteLine("music: " + (SoundManager.CurrentMusic ?? "none") + ", last sound: " + (SoundManager.LastSound ?? "none"));
     }

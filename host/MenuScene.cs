@@ -6,8 +6,10 @@ public static partial class Scenes
 {
     static void PreloadingScene()
     {
-        DemoMode demo = Make<DemoMode>("DemoMode", null, demoMode);
-        Set(demo, "demoModeActive", true);
+        // with demo mode off it still wakes and clears the flag, but reads no keys
+        DemoMode demo = Make<DemoMode>("DemoMode", null);
+        demo.enabled = demoMode;
+        Set(demo, "demoModeActive", demoMode);
         Set(demo, "hideQuitButton", true);
         Set(demo, "inputForSimulatedInput", KeyCode.I);
         Set(demo, "inputForDeathAllowed", KeyCode.K);

@@ -15,7 +15,7 @@ public static class Program
     }
 
     // --scene NAME starts another scene (StartMainMenuScene is the boot path), --demo turns demo mode on,
-    // --mobile makes the platform Android
+    // --mobile makes the platform Android, --delete-local-data wipes the saved settings and records at the start
     public static void Start(params string[] args)
     {
         Engine.Reset();
@@ -38,5 +38,9 @@ public static class Program
         }
         Scenes.Register(demo);
         Engine.LoadScene(first);
+        if (Array.IndexOf(args, "--delete-local-data") >= 0)
+        {
+            new GameObject("DeletePlayerPrefsOnStart").AddComponent<DeletePlayerPrefsOnStart>();
+        }
     }
 }

@@ -24,6 +24,10 @@ public static partial class Scenes
         GameObject right = Go("onlyRightMovingObject", screen);
         GameObject up = Go("onlyUpMovingObject", screen);
         Text("LoadingHeader", up);
+        // on a touch screen the hint asks for a tap instead of a press
+        SwitchObjectsOnMobile mobile = Make<SwitchObjectsOnMobile>("switchObjectsOnMobile", screen);
+        mobile.normalObjects.Add(Term("Loading/Press Start", up).gameObject);
+        mobile.mobileObjects.Add(Term("Loading/Tap To Start", up).gameObject);
 
         MenuAnimationControllerUniversal a = Animation("LoadingScreenAnimationController", parent, screen);
         a.isMainLoadingScreen = true;

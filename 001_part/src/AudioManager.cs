@@ -9,6 +9,8 @@ public class AudioManager : MonoBehaviour
     public static float musicVolume = 1f;
     public static float nextCrossDuration;
     public static SoundConnection currentConnection;
+    //the collision-sound option: a dropplet bouncing off a wall is heard or not
+    public static bool collisionSound = true;
 
     public static AudioManager Instance { get; private set; }
 
@@ -146,7 +148,7 @@ public class AudioManager : MonoBehaviour
     public void DroppletSpawning(InkDroppletScript dropplet, bool duringInitialSpawn) { PlaySound(); }
     public void DroppletStartsColorChange(InkDroppletScript dropplet, ColorContainer color) { PlaySound(); }
     public void DroppletIsDoneWithColorChange(InkDroppletScript dropplet, ColorContainer color) { PlaySound(); }
-    public void DroppletHitWall(InkDroppletScript dropplet) { PlaySound(); }
+    public void DroppletHitWall(InkDroppletScript dropplet) { if (collisionSound) PlaySound(); }
     public void BlastMadeDroppletChangeColor_OutsideTrailsMode(InkDroppletScript dropplet, BlastScript blast, ColorContainer color) { PlaySound(); }
     public void AvatarCollectedDroppletInTrailsMode(PlayerAvatarScript avatar, InkDroppletScript dropplet) { PlaySound(); }
     public void BlastMadeDroppletFollowNewAvatar_InTrailsMode(InkDroppletScript dropplet, PlayerAvatarScript avatar, BlastScript blast) { PlaySound(); }

@@ -36,5 +36,6 @@ public class CollisionSoundDataController : DataController {
 
 	void setSoundSetting(int selection)
 	{
+		AudioManager.collisionSound = selection == 1;
 	}
 }

@@ -84,9 +84,9 @@ public class DemoMode : MonoBehaviour {
 	}
 	
 	public static bool InputSimulationEnabled() {
-		// Simulation also needs an existing UniversalGameController whose state is
-		// Gamestate.running, so it stops during other states.
-		return demoModeActiveStatic && UniversalGameController.Instance != null && UniversalGameController.Instance.gamestate == UniversalGameController.Gamestate.running && simulateInputs;		
+		// Simulation also needs an existing, active UniversalGameController whose state is
+		// Gamestate.running, so it stops during other states and in the menus after a game.
+		return demoModeActiveStatic && UniversalGameController.Instance != null && UniversalGameController.Instance.gameObject.activeInHierarchy && UniversalGameController.Instance.gamestate == UniversalGameController.Gamestate.running && simulateInputs;		
 	}
 	
 	public static bool DyingIsBlocked() {

@@ -7,7 +7,8 @@ public class ScreenRotationDataController : DataController {
 	
 	public override void reactToSelection (Localize selection, int selectionIndex)
 	{
-
+		PlayerPrefsX.SetBool(MainMenuController.CameraRotatedSaveKey, selectionIndex == 1);
+		CustomStart();
 	}
 	
 	public override int getInitialSelection ()
@@ -21,6 +22,9 @@ public class ScreenRotationDataController : DataController {
 	
 	internal override void CustomStart()
 	{
-		//Nothing to do
+		// the whole picture, menus and game, is turned upside down
+		Vector3 angles = new Vector3(0, 0, MainMenuController.ShouldCameraBeRotated() ? 180 : 0);
+		mainMenuController.gameplayCamera.transform.localEulerAngles = angles;
+		mainMenuController.menuBackgroundCamera.transform.localEulerAngles = angles;
 	}
 }

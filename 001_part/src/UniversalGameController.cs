@@ -665,7 +665,8 @@ public class UniversalGameController : MonoBehaviour
 
         if (gamestate == Gamestate.respawning)
         {
-            if (spawnTimePassed > 3f)
+            // in demo mode the circle-stay key keeps the avatars circling until it is pressed again
+            if (spawnTimePassed > 3f && !DemoMode.ForceCircleStay())
             {
                 roundTimePassed = 0;
 

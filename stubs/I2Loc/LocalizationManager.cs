@@ -1,8 +1,9 @@
-// Stand-in for I2 Localization: the term table from Resources/I2Languages.csv (term, then a column a language), the current language and its change event.
+// Stand-in for I2 Localization: the term table from Resources/I2Languages.csv (term, then a column a language), the current language (kept in PlayerPrefs) and its change event.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using UnityEngine;
 
 namespace I2.Loc
 {
@@ -10,19 +11,18 @@ namespace I2.Loc
 
     public static class LocalizationManager
     {
-        static string currentLanguage = "English (United States)";
         static List<string> languages;
         static Dictionary<string, List<string>> terms;
 
         public static event OnLocalizeCallback OnLocalizeEvent;
 
-        // setting it re-localises everything listening
+        // setting it re-localises everything listening; the choice is kept in PlayerPrefs for the next start
         public static string CurrentLanguage
         {
-            get { return currentLanguage; }
+            get { return PlayerPrefs.GetString("I2 Language", "English (United States)"); }
             set
             {
-                currentLanguage = value;
+                PlayerPrefs.SetString("I2 Language", value);
                 if (OnLocalizeEvent != null) OnLocalizeEvent();
             }
         }
@@ -31,7 +31,7 @@ namespace I2.Loc
         public static string GetTermTranslation(string term)
         {
             if (terms == null) Load();
-            int column = languages.IndexOf(currentLanguage);
+            int column = languages.IndexOf(CurrentLanguage);
             List<string> row;
             if (term != null && column > 0 && terms.TryGetValue(term, out row) && column < row.Count && row[column] != "")
                 return row[column];

@@ -14,6 +14,15 @@ namespace Steamworks
     {
         static List<Action> queue = new List<Action>();
         static ulong lastCall;
+        internal static int session;
+
+        // a fresh engine meets a fresh client: nothing queued, nothing kept, earlier handlers no longer called
+        internal static void Reset()
+        {
+            queue.Clear();
+            session++;
+            SteamUserStats.Clear();
+        }
 
         public static void RunCallbacks()
         {
@@ -39,17 +48,18 @@ namespace Steamworks
     {
         static readonly List<Callback<T>> registered = new List<Callback<T>>();
         Action<T> handler;
+        int session;
 
         public static Callback<T> Create(Action<T> func)
         {
-            Callback<T> c = new Callback<T> { handler = func };
+            Callback<T> c = new Callback<T> { handler = func, session = SteamAPI.session };
             registered.Add(c);
             return c;
         }
 
         internal static void Deliver(T data)
         {
-            foreach (Callback<T> c in registered.ToArray()) c.handler(data);
+            foreach (Callback<T> c in registered.ToArray()) if (c.session == SteamAPI.session) c.handler(data);
         }
     }
 

@@ -11,6 +11,15 @@ namespace Steamworks
         static readonly Dictionary<ulong, LeaderboardEntry_t> userEntries = new Dictionary<ulong, LeaderboardEntry_t>();
         static readonly List<LeaderboardEntry_t[]> downloads = new List<LeaderboardEntry_t[]>();
 
+        internal static void Clear()
+        {
+            achievements.Clear();
+            unstored.Clear();
+            boards.Clear();
+            userEntries.Clear();
+            downloads.Clear();
+        }
+
         static ulong GameID { get { return (ulong)new CGameID(SteamUtils.GetAppID()); } }
 
         public static bool RequestCurrentStats()

@@ -107,6 +107,8 @@ namespace UnityEngine
             QuitRequested = false;
             ExceptionCount = 0;
             PlayerPrefs.Load();
+            Random.Seed(1);
+            Steamworks.SteamAPI.Reset();
         }
 
         static void Starts()

@@ -191,6 +191,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
+        // a fresh engine starts the same sequence, so a test run plays the same game each time
+        internal static void Seed(int seed) { rng = new System.Random(seed); }
         public static float value => rng.Next(0x1000001) / 16777216f;
         public static float Range(float min, float max) => min + (max - min) * value;
         public static int Range(int min, int max) => min == max ? min : min < max ? rng.Next(min, max) : rng.Next(max + 1, min + 1);

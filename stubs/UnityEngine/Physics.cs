@@ -61,18 +61,26 @@ namespace UnityEngine
         static bool Live(Collider c) => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy && !c.gameObject.asset;
         static bool Dynamic(Rigidbody r) => !(r is null) && !r.isKinematic;
 
+        // nothing moves while a step looks for overlaps, so each collider's bounds are worked out once a step
+        static readonly Dictionary<Collider, Bounds> bounds = new Dictionary<Collider, Bounds>();
+        static Bounds BoundsOf(Collider c)
+        {
+            if (!bounds.TryGetValue(c, out Bounds b)) bounds[c] = b = c.WorldBounds;
+            return b;
+        }
+
         static bool Overlap(Collider a, Collider b)
         {
             if (a is SphereCollider sa && b is SphereCollider sb)
-                return (sa.transform.TransformPoint(sa.center) - sb.transform.TransformPoint(sb.center)).magnitude < sa.WorldRadius + sb.WorldRadius;
+                return (BoundsOf(sa).center - BoundsOf(sb).center).magnitude < BoundsOf(sa).extents.x + BoundsOf(sb).extents.x;
             if (b is SphereCollider) return Overlap(b, a);
-            Bounds bb = b.WorldBounds;
+            Bounds bb = BoundsOf(b);
             if (a is SphereCollider s)
             {
-                Vector3 p = s.transform.TransformPoint(s.center);
-                return (Vector3.Max(bb.min, Vector3.Min(bb.max, p)) - p).magnitude < s.WorldRadius;
+                Vector3 p = BoundsOf(s).center;
+                return (Vector3.Max(bb.min, Vector3.Min(bb.max, p)) - p).magnitude < BoundsOf(s).extents.x;
             }
-            Bounds ab = a.WorldBounds;
+            Bounds ab = BoundsOf(a);
             Vector3 d = ab.center - bb.center, e = ab.extents + bb.extents;
             return Math.Abs(d.x) < e.x && Math.Abs(d.y) < e.y && Math.Abs(d.z) < e.z;
         }
@@ -82,6 +90,7 @@ namespace UnityEngine
             foreach (Rigidbody r in Engine.comps.OfType<Rigidbody>().ToArray())
                 if (!r.destroyed && !r.isKinematic && r.gameObject.activeInHierarchy && !r.gameObject.asset) r.position += r.velocity * dt;
 
+            bounds.Clear();
             Collider[] all = Engine.comps.OfType<Collider>().Where(Live).ToArray();
             Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();

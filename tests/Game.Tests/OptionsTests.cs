@@ -12,4 +12,64 @@ public class OptionsTests
         Engine.Reset();
         Assert.Equal(0, new GameObject("Collision").AddComponent<CollisionSoundDataController>().getInitialSelection());
     }
+
+    const string toOptions = "key DownArrow";
+
+    static string Options(params string[] keys)
+    {
+        Player.ToMainMenu();
+        Player.Do(toOptions, toOptions, "key Return", "run 60");
+        return Player.Do(keys);
+    }
+
+    [Fact]
+    public void ChoicesSavedOnBackComeBackAtTheNextStart()
+    {
+        PlayerPrefs.DeleteAll();
+        Options("key DownArrow", "key DownArrow", "key LeftArrow", "key DownArrow", "key RightArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key RightArrow", "key Escape", "run 60");
+        Assert.Equal(0.9f, SoundManager.GetVolumeSFX(), 3);
+        GlobalData.setGuiBorderPercentage(6);
+        string shown = Options("key DownArrow", "key DownArrow", "show", "key DownArrow", "show", "key UpArrow", "key UpArrow", "key UpArrow", "show");
+        Assert.Contains("focus: SoundVolumeSpinner \"9\"", shown);
+        Assert.Contains("focus: BorderWidthSpinner \"8\"", shown);
+        Assert.Contains("focus: ScreenRotationSpinner \"On\"", shown);
+        Assert.Equal(8f, GlobalData.getGuiBorderPercentageSetByUser());
+        Assert.Equal(0.9f, SoundManager.GetVolumeSFX(), 3);
+        Assert.Equal(180f, MainMenuController.Instance.gameplayCamera.transform.localEulerAngles.z, 1);
+        Assert.Equal(0, Engine.ExceptionCount);
+        PlayerPrefs.DeleteAll();
+    }
+
+    [Fact]
+    public void LanguageSwitchTranslatesTheLabelsAndIsKept()
+    {
+        PlayerPrefs.DeleteAll();
+        Assert.Contains("focus: LanguageSpinner \"Deutsch\"", Options("key RightArrow", "show"));
+        Assert.Contains("focus: Main_Options_Button \"Optionen\"", Player.Do("key Escape", "run 60", "show"));
+        Assert.Contains("focus: Main_Play_Button \"Spielen\"", Player.ToMainMenu() + Player.Do("show"));
+        PlayerPrefs.DeleteAll();
+    }
+
+    [Fact]
+    public void CollisionSoundOffSilencesWallHits()
+    {
+        PlayerPrefs.DeleteAll();
+        Options("key UpArrow", "key UpArrow", "key LeftArrow");
+        AudioManager.Instance.DroppletHitWall(null);
+        Assert.NotEqual("DroppletHitWall", SoundManager.LastSound);
+        Player.Do("key RightArrow");
+        AudioManager.Instance.DroppletHitWall(null);
+        Assert.Equal("DroppletHitWall", SoundManager.LastSound);
+    }
+
+    [Fact]
+    public void DeleteLocalDataAtTheStartClearsSettingsAndRecords()
+    {
+        PlayerPrefs.SetInt("soundVolumeSaveKey", 3);
+        PlayerPrefs.SetInt("practice_Arena_score_0_players_on_Classic", 40);
+        Program.Start("--delete-local-data");
+        Engine.Step();
+        Assert.False(PlayerPrefs.HasKey("soundVolumeSaveKey"));
+        Assert.False(PlayerPrefs.HasKey("practice_Arena_score_0_players_on_Classic"));
+    }
 }
