@@ -157,6 +157,19 @@ public static class Commands
         {
             o.WriteLine("banner: " + banner.winnerName.GetText() + " / " + banner.secondLine.GetText());
         }
+        if (playing && (game.rainPointWallManager.gameObject.activeSelf || game.goalWallManager.gameObject.activeSelf))
+        {
+            Teams[] standing = game.rainPointWallManager.GetComponentsInChildren<RainPointWall>().Where(w => w.CurrentState == RainPointWall.RainPointWallState.normal).Select(w => w.Team.TeamNumber)
+                .Concat(game.goalWallManager.GetComponentsInChildren<GoalWall>().Where(w => w.CurrentState == GoalWall.GoalWallState.normal).Select(w => w.Team.TeamNumber)).ToArray();
+            o.WriteLine("walls standing: team 1 " + standing.Count(t => t == Teams.team1) + ", team 2 " + standing.Count(t => t == Teams.team2));
+        }
+        MenuAnimationControllerUniversal maps = MainMenuController.Instance != null ? MainMenuController.Instance.mapSelectAnimationController : null;
+        if (maps != null && maps.ScreenParent.activeInHierarchy)
+        {
+            ModifierDisplay d = maps.modifierDisplay;
+            MapNameDisplay name = maps.mapNameDisplayNormal.gameObject.activeInHierarchy ? maps.mapNameDisplayNormal : maps.mapNameDisplayPractice;
+            o.WriteLine("map shown: " + name.mapName.GetText() + (d.gameObject.activeInHierarchy ? ", modifiers: " + d.presetDisplay.GetText() + (d.modifiedDisplay.activeSelf ? " (modified)" : "") : ""));
+        }
         MapSelectScoreTables tables = MainMenuController.Instance != null ? MainMenuController.Instance.mapPresenter.scoreTables : null;
         if (tables != null && tables.gameObject.activeInHierarchy)
         {

@@ -50,8 +50,8 @@ public static partial class Scenes
         micro.background = Spline("background", micro.mover);
         micro.button = Make<MicroButtonCollider>("button", micro.mover);
         micro.button.masterMicroButton = micro;
-        // the touch grid lies on its own layer in the editor; as a trigger it turns nothing in the game
-        Add<BoxCollider>(micro.button.gameObject).isTrigger = true;
+        // the touch grid lies on its own layer in the editor, which only touches reach; off, the game's physics never meets it
+        Add<BoxCollider>(micro.button.gameObject).enabled = false;
         touch.bigTouchButtonOriginal = Add<BigTouchButton>(Engine.CreatePrefab("bigTouchButtonOriginal"));
         touch.bigTouchButtonOriginal.bigBackground = Spline("bigBackground", touch.bigTouchButtonOriginal.gameObject);
     }

@@ -29,7 +29,7 @@ public class OptionsTests
         Options("key DownArrow", "key DownArrow", "key LeftArrow", "key DownArrow", "key RightArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key RightArrow", "key Escape", "run 60");
         Assert.Equal(0.9f, SoundManager.GetVolumeSFX(), 3);
         GlobalData.setGuiBorderPercentage(6);
-        string shown = Options("key DownArrow", "key DownArrow", "show", "key DownArrow", "show", "key UpArrow", "key UpArrow", "key UpArrow", "show");
+        string shown = Options("key DownArrow", "key DownArrow", "show", "key DownArrow", "show", "key DownArrow", "key DownArrow", "key DownArrow", "show");
         Assert.Contains("focus: SoundVolumeSpinner \"9\"", shown);
         Assert.Contains("focus: BorderWidthSpinner \"8\"", shown);
         Assert.Contains("focus: ScreenRotationSpinner \"On\"", shown);
@@ -54,7 +54,7 @@ public class OptionsTests
     public void CollisionSoundOffSilencesWallHits()
     {
         PlayerPrefs.DeleteAll();
-        Options("key UpArrow", "key UpArrow", "key LeftArrow");
+        Options("key UpArrow", "key UpArrow", "key UpArrow", "key LeftArrow");
         AudioManager.Instance.DroppletHitWall(null);
         Assert.NotEqual("DroppletHitWall", SoundManager.LastSound);
         Player.Do("key RightArrow");
