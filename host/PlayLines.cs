@@ -26,7 +26,7 @@ static class PlayLines
         ScoreBoardScoreLabels board = game.scoreBoard.scoreLabels;
         if (board.gameObject.activeInHierarchy)
         {
-            FreeForAllScoreLabel[] labels = board.GetComponentsInChildren<FreeForAllScoreLabel>().OrderByDescending(l => l.transform.position.y).ToArray();
+            FreeForAllScoreLabel[] labels = game.scoreBoard.GetComponentsInChildren<FreeForAllScoreLabel>().OrderByDescending(l => l.transform.position.y).ToArray();
             if (labels.Length > 0)
             {
                 o.WriteLine("score board: " + string.Join(", ", labels.Select(l => ((PlayerData)l.GetType().GetField("player", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(l)).Color.getName()
