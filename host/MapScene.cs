@@ -113,6 +113,7 @@ public static partial class Scenes
     {
         GameObject w = Go(name, parent);
         w.tag = "Wall";
+        w.layer = WallLayer;
         w.transform.localPosition = position;
         Add<BoxCollider>(w).size = size;
         return w;

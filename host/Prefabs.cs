@@ -3,6 +3,20 @@ using UnityEngine;
 // the pooled and cloned assets: droplet, blast, avatar and touch border
 public static partial class Scenes
 {
+    const int WallLayer = 26;
+    const int TrailsWallColliderLayer = 12;
+
+    // the project's layer collision matrix as the code implies it: layer 23 touches nothing, and the
+    // collider that keeps a trails droplet inside the field touches only the walls
+    static void Layers()
+    {
+        for (int i = 0; i < 32; i++)
+        {
+            Physics.IgnoreLayerCollision(23, i);
+            Physics.IgnoreLayerCollision(TrailsWallColliderLayer, i, i != WallLayer);
+        }
+    }
+
     // a droplet: its colliders, the graphics parent the two colour spheres go under, and the sphere asset
     static GameObject Droplet()
     {
@@ -15,12 +29,14 @@ public static partial class Scenes
         d.team1Collider = DropletCollider("team1Collider", d, 14);
         d.team2Collider = DropletCollider("team2Collider", d, 14);
         d.WallColliderForTrailsMode = Go("WallColliderForTrailsMode", p, false);
+        d.WallColliderForTrailsMode.layer = TrailsWallColliderLayer;
+        d.team1Collider.gameObject.layer = 20;
+        d.team2Collider.gameObject.layer = 22;
         Add<SphereCollider>(d.WallColliderForTrailsMode).radius = 12;
         d.graphicsParent = Go("graphicsParent", p).transform;
         d.inkDroppletSphere = Engine.CreatePrefab("inkDroppletSphere");
         InkDroppletSphereScript sphere = Add<InkDroppletSphereScript>(d.inkDroppletSphere);
         sphere.rageSpline = Add<RageSpline>(d.inkDroppletSphere);
-        d.inkDroppletSphere.transform.localScale = new Vector3(12, 12, 1);
         return p;
     }
 

@@ -8,6 +8,7 @@ public static partial class Scenes
     public static void Register(bool demo)
     {
         demoMode = demo;
+        Layers();
         Engine.RegisterScene("LoadingScene", LoadingScene);
         Engine.RegisterScene("PreloadingScene", PreloadingScene);
         Engine.RegisterScene("StartMainMenuScene", () => Make<StartMainMenuScene>("StartMainMenuScene", null));

@@ -270,7 +270,7 @@ public class MapManager : MonoBehaviour {
 
 		while(true){
 			Map theRandomMap = mapPresenter_currentMapList[UnityEngine.Random.Range(0,mapPresenter_currentMapList.Count)];
-			if(randomMapRequestedForArenaXTimes<8&&evilArenaMaps.Contains(theRandomMap)){
+			if((randomMapRequestedForArenaXTimes<8&&evilArenaMaps.Contains(theRandomMap))||theRandomMap.RepresentsRandomMap){
 				continue;
 			}
 			string randomMapIdentifier = theRandomMap.nameIdentifier;

@@ -917,7 +917,7 @@ public class UniversalGameController : MonoBehaviour
 
     public void endRoundAndShowScoreboard(bool duringGameStart)
     {
-        if (teamPlayMode)
+        if (teamPlayMode && !duringGameStart)
         {
             for (int i = 0; i < playerAvatars.Count; i++)
             {

@@ -58,29 +58,30 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
+        // the layer collision matrix: pairs of layers whose colliders pass through each other
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); }
+            else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
+        }
+
         static bool Live(Collider c) => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy && !c.gameObject.asset;
         static bool Dynamic(Rigidbody r) => !(r is null) && !r.isKinematic;
-
-        // nothing moves while a step looks for overlaps, so each collider's bounds are worked out once a step
-        static readonly Dictionary<Collider, Bounds> bounds = new Dictionary<Collider, Bounds>();
-        static Bounds BoundsOf(Collider c)
-        {
-            if (!bounds.TryGetValue(c, out Bounds b)) bounds[c] = b = c.WorldBounds;
-            return b;
-        }
 
         static bool Overlap(Collider a, Collider b)
         {
             if (a is SphereCollider sa && b is SphereCollider sb)
-                return (BoundsOf(sa).center - BoundsOf(sb).center).magnitude < BoundsOf(sa).extents.x + BoundsOf(sb).extents.x;
+                return (sa.transform.TransformPoint(sa.center) - sb.transform.TransformPoint(sb.center)).magnitude < sa.WorldRadius + sb.WorldRadius;
             if (b is SphereCollider) return Overlap(b, a);
-            Bounds bb = BoundsOf(b);
+            Bounds bb = b.WorldBounds;
             if (a is SphereCollider s)
             {
-                Vector3 p = BoundsOf(s).center;
-                return (Vector3.Max(bb.min, Vector3.Min(bb.max, p)) - p).magnitude < BoundsOf(s).extents.x;
+                Vector3 p = s.transform.TransformPoint(s.center);
+                return (Vector3.Max(bb.min, Vector3.Min(bb.max, p)) - p).magnitude < s.WorldRadius;
             }
-            Bounds ab = BoundsOf(a);
+            Bounds ab = a.WorldBounds;
             Vector3 d = ab.center - bb.center, e = ab.extents + bb.extents;
             return Math.Abs(d.x) < e.x && Math.Abs(d.y) < e.y && Math.Abs(d.z) < e.z;
         }
@@ -90,7 +91,6 @@ namespace UnityEngine
             foreach (Rigidbody r in Engine.comps.OfType<Rigidbody>().ToArray())
                 if (!r.destroyed && !r.isKinematic && r.gameObject.activeInHierarchy && !r.gameObject.asset) r.position += r.velocity * dt;
 
-            bounds.Clear();
             Collider[] all = Engine.comps.OfType<Collider>().Where(Live).ToArray();
             Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
@@ -100,7 +100,7 @@ namespace UnityEngine
                     Collider a = all[i], b = all[j];
                     Rigidbody ra = bodies[i], rb = bodies[j];
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if ((ra is null && rb is null) || ReferenceEquals(ra, rb) || (!trigger && !Dynamic(ra) && !Dynamic(rb)) || !Overlap(a, b)) continue;
+                    if ((ra is null && rb is null) || ReferenceEquals(ra, rb) || (!trigger && !Dynamic(ra) && !Dynamic(rb)) || ignored.Contains((a.gameObject.layer, b.gameObject.layer)) || !Overlap(a, b)) continue;
                     now.Add((a, b));
                     if (trigger)
                     {
