@@ -1,4 +1,4 @@
-// The arena's versus play is also spelled FreeForAll and Campaign by the score board.
+// The arena's versus play is also spelled FreeForAll and Campaign by the score board, and Tutorial by the droplets.
 public enum GameMode
 {
     ArenaPlay,
@@ -9,7 +9,7 @@ public enum GameMode
     RainPractice,
     GoalPlay,
     GoalPractice,
-    Tutorial,
+    Tutorial = ArenaPlay,
     FreeForAll = ArenaPlay,
     Campaign = ArenaPlay
 }

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 // drives the game as a user does: the host's scenes and its typed commands
@@ -7,10 +9,24 @@ static class Player
     public static string Start(string scene = "LoadingScene", bool demo = false)
     {
         Engine.Reset();
+        EmptyThePools();
         GlobalData.GameMode = GameMode.ArenaPlay;
         Scenes.Register(demo);
         Engine.LoadScene(scene);
         return Do("run 120");
+    }
+
+    // the game's object pools are statics that outlive the engine's reset; a start begins without them, as a new run of the program does
+    static void EmptyThePools()
+    {
+        BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+        System.Type pools = typeof(GlobalPrefabManager);
+        foreach (FieldInfo f in pools.GetFields(statics).Where(f => !f.FieldType.IsValueType))
+        {
+            f.SetValue(null, null);
+        }
+        pools.GetField("currentNumberOfDropplets", statics).SetValue(null, pools.GetField("initialNumberOfInkDropplets", statics).GetValue(null));
+        pools.GetField("currentNumberOfBlasts", statics).SetValue(null, pools.GetField("initialNumberOfBlasts", statics).GetValue(null));
     }
 
     public static string ToMainMenu()
