@@ -67,6 +67,10 @@ public static class Commands
             case "show":
                 Show(output);
                 break;
+            case "focus":
+                // the window losing or getting back the focus, as the player's window would report it
+                Engine.Broadcast("OnApplicationFocus", arg != "off");
+                break;
             case "prefs":
                 string file = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
                 file = string.IsNullOrEmpty(file) ? "PlayerPrefs.prefs" : file;
