@@ -136,7 +136,7 @@ public class InkDroppletScript : ObjectTopLevelScript
 
 	public static void setupInkDroppletGameMode()
 	{
-		if(GlobalData.GameMode ==  GameMode.Tutorial)
+		if(GlobalData.GameMode ==  GameMode.Tutorial || GlobalData.GameMode == GameMode.ArenaPlay)
 		{
 			canBeBlastetOutOfExistanceByAvatarBlast = false;
 			friendlyToAllIfNotEvil = false;
