@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // drives the game as a user does: the host's scenes and its typed commands
@@ -8,6 +9,11 @@ static class Player
     {
         Engine.Reset();
         GlobalData.GameMode = GameMode.ArenaPlay;
+        // the pools of the last start hold its destroyed objects; a fresh start has none
+        foreach (string pool in new[] { "inkDroppletManager", "blastManager", "playerAvatarManager", "evilPlayerAvatarManager" })
+        {
+            typeof(GlobalPrefabManager).GetField(pool, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
         Scenes.Register(demo);
         Engine.LoadScene(scene);
         return Do("run 120");
