@@ -70,6 +70,8 @@ public static partial class Scenes
         m.Mode_Goal_Button = Button("Mode_Goal_Button", s, g, "Mode/Goal").gameObject;
         m.Mode_Back_Button = Button("Mode_Back_Button", s, g, "Menu/Back").gameObject;
         ModeGuardian(g, "Mode_Play_Button");
+        // the goal preview shows a goal, drawn finer or coarser with the screen size
+        m.allMenuGoalWalls.Add(Add<MenuGoalWall>(Spline("MenuGoalWall", g.modeDescriptionController.GoalPreview).gameObject));
 
         s = m.ModeSelectionTrainingScreenParent = Go("ModeSelectionTrainingScreenParent", m.theWholeMenu);
         m.modeSelectTrainingAnimationController = Animation("modeSelectTrainingAnimationController", s, s);

@@ -1,4 +1,4 @@
-// Stand-in for the sound-manager asset: keeps volumes, connections and what is playing; no sound is made.
+// Stand-in for the sound-manager asset: keeps volumes, connections, what is playing and how often each sound was asked for; no sound is made.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,6 +16,7 @@ public class SoundManager : MonoBehaviour
     SoundConnection currentConnection;
     float crossDuration, volumeMusic = 1f, volumeSFX = 1f;
     string lastSound;
+    Dictionary<string, int> timesPlayed = new Dictionary<string, int>();
 
     public static SoundManager Instance
     {
@@ -32,6 +33,7 @@ public class SoundManager : MonoBehaviour
 
     public static string CurrentMusic { get { return Instance.currentConnection == null ? null : Instance.currentConnection.level; } }
     public static string LastSound { get { return Instance.lastSound; } }
+    public static int TimesPlayed(string clipName) { int times; return Instance.timesPlayed.TryGetValue(clipName, out times) ? times : 0; }
 
     void Awake()
     {
@@ -61,7 +63,11 @@ public class SoundManager : MonoBehaviour
         if (connection != null) Instance.currentConnection = connection;
     }
 
-    public static void PlaySFX(string clipName) { Instance.lastSound = clipName; }
+    public static void PlaySFX(string clipName)
+    {
+        Instance.lastSound = clipName;
+        Instance.timesPlayed[clipName] = TimesPlayed(clipName) + 1;
+    }
     public static void SetCrossDuration(float duration) { Instance.crossDuration = duration; }
     public static void SetVolumeMusic(float volume) { Instance.volumeMusic = volume; }
     public static void SetVolumeSFX(float volume) { Instance.volumeSFX = volume; }

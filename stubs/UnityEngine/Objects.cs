@@ -191,20 +191,23 @@ namespace UnityEngine
         [SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
         [SerializeField] Vector3 m_LocalScale = Vector3.one;
 
-        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
-        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
+        // counts every move, turn, scaling and new parent, so the physics step knows when its boxes are out of date
+        internal static int moves;
+
+        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; moves++; } }
+        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; moves++; } }
+        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; moves++; } }
+        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); moves++; } }
 
         public Vector3 position
         {
             get { return parentT is null ? m_LocalPosition : parentT.TransformPoint(m_LocalPosition); }
-            set { m_LocalPosition = parentT is null ? value : parentT.InverseTransformPoint(value); }
+            set { m_LocalPosition = parentT is null ? value : parentT.InverseTransformPoint(value); moves++; }
         }
         public Quaternion rotation
         {
             get { return parentT is null ? m_LocalRotation : parentT.rotation * m_LocalRotation; }
-            set { m_LocalRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+            set { m_LocalRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value; moves++; }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale => parentT is null ? m_LocalScale : Vector3.Scale(parentT.lossyScale, m_LocalScale);
@@ -229,6 +232,7 @@ namespace UnityEngine
             Quaternion rot = rotation;
             parentT?.children.Remove(this);
             parentT = p;
+            moves++;
             p?.children.Add(this);
             if (worldPositionStays)
             {
@@ -241,8 +245,8 @@ namespace UnityEngine
         }
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
-        public void Rotate(Vector3 axis, float angle) { m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis); }
-        public void Rotate(float x, float y, float z) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(x, y, z); }
+        public void Rotate(Vector3 axis, float angle) { m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis); moves++; }
+        public void Rotate(float x, float y, float z) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(x, y, z); moves++; }
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);

@@ -94,9 +94,18 @@ namespace UnityEngine
             Collider[] all = Engine.comps.OfType<Collider>().Where(Live).ToArray();
             Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            // a box round each collider turns most pairs away at once; a message that moves anything renews the boxes
+            Bounds[] boxes = new Bounds[all.Length];
+            int boxesAt = Transform.moves - 1;
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
                 {
+                    if (boxesAt != Transform.moves)
+                    {
+                        boxesAt = Transform.moves;
+                        for (int k = 0; k < all.Length; k++) boxes[k] = all[k] is SphereCollider || all[k] is BoxCollider ? all[k].WorldBounds : Everywhere;
+                    }
+                    if (Apart(boxes[i], boxes[j])) continue;
                     Collider a = all[i], b = all[j];
                     Rigidbody ra = bodies[i], rb = bodies[j];
                     bool trigger = a.isTrigger || b.isTrigger;
@@ -122,6 +131,16 @@ namespace UnityEngine
                 }
             contacts.Clear();
             contacts.UnionWith(now);
+        }
+
+        // a mesh may change under its collider without a move, so its box takes in everything
+        static readonly Bounds Everywhere = new Bounds(Vector3.zero, new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity));
+
+        // with room for rounding, so a pair whose boxes are apart can not overlap
+        static bool Apart(Bounds a, Bounds b)
+        {
+            Vector3 d = a.center - b.center, e = a.extents + b.extents;
+            return Math.Abs(d.x) > e.x + 0.01f || Math.Abs(d.y) > e.y + 0.01f || Math.Abs(d.z) > e.z + 0.01f;
         }
 
         // a moving body heading into the other is reflected about the normal at the other's closest point
