@@ -35,17 +35,6 @@ public class PlayTests
         Player.Do("key Return", "run 120", "key Return");
     }
 
-    // runs a few frames at a time until show prints the text
-    static string Until(string text)
-    {
-        string shown = Player.Do("show");
-        for (int i = 0; i < 3000 && !shown.Contains(text); i += 5)
-        {
-            shown = Player.Do("run 5", "show");
-        }
-        return shown;
-    }
-
     static bool blastSeen;
 
     static string UntilState(params UniversalGameController.Gamestate[] states)
@@ -113,10 +102,10 @@ public class PlayTests
     {
         blastSeen = false;
         StartGame(0, "A", "L");
-        string shown = Until("countdown: 3");
+        string shown = Player.Until("countdown: 3", 3000, 5);
         Assert.True(shown.Contains("Red inCircle") && shown.Contains("Blue inCircle") && shown.Contains("state: respawning"));
-        Assert.Contains("countdown: 2", Until("countdown: 2"));
-        Assert.Contains("countdown: 1", Until("countdown: 1"));
+        Assert.Contains("countdown: 2", Player.Until("countdown: 2", 3000, 5));
+        Assert.Contains("countdown: 1", Player.Until("countdown: 1", 3000, 5));
         shown = UntilState(Running);
         Assert.True(shown.Contains("Red flying") && shown.Contains("Blue flying") && !shown.Contains("countdown"));
         shown = Player.Do("key A", "show");
@@ -150,10 +139,10 @@ public class PlayTests
         Assert.True(blastSeen);
         Assert.Contains("banner: " + ByScore()[0].Color.getName() + " / ", Player.Do("show"));
 
-        Until("restart in: 14");
+        Player.Until("restart in: 14", 3000, 5);
         Assert.Contains("restart in: 10", Player.Do("key A", "key A", "show"));
         Player.Do("key L", "key L", "key L", "key L", "key L");
-        shown = Until("countdown: 3");
+        shown = Player.Until("countdown: 3", 3000, 5);
         Assert.True(shown.Contains("state: respawning") && !shown.Contains("banner"));
         Assert.All(GlobalData.getPlayers(), p => Assert.Equal(0, p.Score));
         Assert.Equal(0, Engine.ExceptionCount);
@@ -183,7 +172,7 @@ public class PlayTests
         Player.Do("key Escape", "run 60", "key DownArrow", "key DownArrow", "key DownArrow", "key Return", "run 200", "key UpArrow", "key Return", "run 60", "key Return", "run 60");
         Player.Do("key Return", "run 120", "key Return");
         UntilState(Running);
-        string shown = Until("hostile");
+        string shown = Player.Until("hostile", 3000, 5);
         Assert.True(shown.Contains("mode: ArenaPlay") && !shown.Contains("tail") && !shown.Contains("neutral"));
         Assert.Equal(0, Engine.ExceptionCount);
     }

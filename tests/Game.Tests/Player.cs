@@ -34,6 +34,18 @@ static class Player
         return Start() + Do("key Return", "run 150");
     }
 
+    // runs so many frames at a time until show prints the text (or, when gone, no longer prints it), at most the given frames;
+    // returns what show printed last
+    public static string Until(string text, int frames = 4000, int step = 10, bool gone = false)
+    {
+        string shown = Do("show");
+        for (int i = 0; i < frames && shown.Contains(text) == gone; i += step)
+        {
+            shown = Do("run " + step, "show");
+        }
+        return shown;
+    }
+
     public static string Do(params string[] lines)
     {
         StringWriter output = new StringWriter();

@@ -16,29 +16,19 @@ public class PracticeTests
         Player.Do("key DownArrow", "key Return", "run 60");
         Player.Do(Enumerable.Repeat("key DownArrow", mode).ToArray());
         Player.Do("key Return", "run 60", "key Return", "run 60", "key A", "run 30", "key Return", "run 120", "key Return");
-        return Until("state: running");
-    }
-
-    static string Until(string what)
-    {
-        string shown = "";
-        for (int i = 0; i < 400 && !shown.Contains(what); i++)
-        {
-            shown = Player.Do("run 10", "show");
-        }
-        return shown;
+        return Player.Until("state: running");
     }
 
     // the next round of a practice game: its banner after the presses of A given as frames to wait before each
     static string NextRound(params int[] waits)
     {
-        Until("state: respawning");
-        Until("state: running");
+        Player.Until("state: respawning");
+        Player.Until("state: running");
         foreach (int wait in waits)
         {
             Player.Do("run " + wait, "key A");
         }
-        return Until("banner: ");
+        return Player.Until("banner: ");
     }
 
     static int Activated()
@@ -71,7 +61,7 @@ public class PracticeTests
         StartPractice(0);
         UniversalGameController game = UniversalGameController.Instance;
         Assert.True(game.evilAvatars.Count > 0 && game.evilAvatars.All(a => a.isEvil && a.PlayerColor == GlobalColors.Black && a.gameObject.activeSelf));
-        string first = Until("banner: ");
+        string first = Player.Until("banner: ");
         Assert.Contains("avatars: Red out", first);
         Assert.Contains("players: Red " + Activated() + "\n", first.Replace("\r", ""));
         Assert.Contains("banner: You scored 3 points / New record!", first);
@@ -104,7 +94,7 @@ public class PracticeTests
         }
         Assert.True(longest > 0 && longestBlack > longest);
         Assert.Equal(longest, game.playerAvatars[0].Player.Score);
-        Assert.Contains("banner: You scored " + longest + " point", Until("banner: "));
+        Assert.Contains("banner: You scored " + longest + " point", Player.Until("banner: "));
 
         StartPractice(2);
         Player.Do("run 900");
@@ -118,7 +108,7 @@ public class PracticeTests
             Engine.Step();
         }
         int activated = Activated();
-        string rain = Until("banner: ");
+        string rain = Player.Until("banner: ");
         Assert.True(activated > 0);
         Assert.Contains("players: Red " + activated + "\n", rain.Replace("\r", ""));
         Assert.Contains("banner: You scored " + activated + " points / New record!", rain);

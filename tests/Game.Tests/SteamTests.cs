@@ -13,16 +13,6 @@ public class SteamTests
         return achieved;
     }
 
-    static string Until(string what)
-    {
-        string shown = "";
-        for (int i = 0; i < 400 && !shown.Contains(what); i++)
-        {
-            shown = Player.Do("run 10", "show");
-        }
-        return shown;
-    }
-
     // the stats come from Steam at the start; the restart countdown of a practice pressed to zero within a second
     // unlocks "Ain't nobody got time for that", which is set, stored, and reported back as stored
     [Fact]
@@ -36,11 +26,11 @@ public class SteamTests
             PlayerPrefs.DeleteAll();
             Player.ToMainMenu();
             Player.Do("key DownArrow", "key Return", "run 60", "key Return", "run 60", "key Return", "run 60", "key A", "run 30", "key Return", "run 120", "key Return");
-            Until("restart in: 10");
+            Player.Until("restart in: 10");
             Assert.False(Unlocked("ACHIEVEMENT_SpeedyCountdown"));
             Player.Do("run 70", "key A", "key A", "key A", "key A", "key A");
             Assert.True(Unlocked("ACHIEVEMENT_SpeedyCountdown"));
-            Assert.Contains("state: respawning", Until("state: respawning"));
+            Assert.Contains("state: respawning", Player.Until("state: respawning"));
         }
         finally
         {

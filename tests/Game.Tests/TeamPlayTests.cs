@@ -15,18 +15,7 @@ public class TeamPlayTests
         Player.Do("key Return", "run 60");
         Player.Do(onMapSelection);
         Player.Do("key Return", "run 60", "key A", "key L", "key S", "key K", "run 30", "key Return", "run 120", "key Return");
-        return RunUntil("state: respawning", 600);
-    }
-
-    // half a second at a time until show prints the text (or no longer prints it), at most the given frames
-    static string RunUntil(string text, int frames, bool gone = false)
-    {
-        string shown = Player.Do("show");
-        for (int i = 0; i < frames && shown.Contains(text) == gone; i += 30)
-        {
-            shown = Player.Do("run 30", "show");
-        }
-        return shown;
+        return Player.Until("state: respawning", 600, 30);
     }
 
     static int X(string shown, string color)
@@ -44,16 +33,16 @@ public class TeamPlayTests
         Assert.Contains("walls standing: team 1 5, team 2 5", shown);
         Assert.True(X(shown, "Red") < 0 && X(shown, "Green") < 0 && X(shown, "Blue") > 0 && X(shown, "Yellow") > 0);
         Assert.False(MapManager.Instance.rainStuff.activeSelf);
-        RunUntil("state: running", 300);
+        Player.Until("state: running", 300, 30);
         Player.Do("key L", "key K");
-        shown = RunUntil("banner:", 9000);
+        shown = Player.Until("banner:", 9000, 30);
         Assert.Contains("banner: Team 1 / ", shown);
         Assert.Contains("walls standing: team 1 5, team 2 0", shown);
         Assert.Contains("players: Red 1, Blue 0, Green 1, Yellow 0", shown);
         Assert.Equal(4, SoundManager.TimesPlayed("RainWallExplodes"));
         Assert.Equal(1, SoundManager.TimesPlayed("RainWallExplodes_Final"));
-        Assert.Contains("restart in: 14", RunUntil("restart in: 14", 600));
-        shown = RunUntil("state: respawning", 1200);
+        Assert.Contains("restart in: 14", Player.Until("restart in: 14", 600, 30));
+        shown = Player.Until("state: respawning", 1200, 30);
         Assert.Contains("walls standing: team 1 5, team 2 5", shown);
         Assert.Contains("players: Red 0, Blue 0, Green 0, Yellow 0", shown);
         Assert.Equal(0, Engine.ExceptionCount);
@@ -66,9 +55,9 @@ public class TeamPlayTests
         string shown = StartGame(3);
         Assert.Contains("mode: GoalPlay", shown);
         Assert.Contains("walls standing: team 1 3, team 2 3", shown);
-        RunUntil("state: running", 300);
+        Player.Until("state: running", 300, 30);
         Player.Do("key A", "key S");
-        shown = RunUntil("banner:", 9000);
+        shown = Player.Until("banner:", 9000, 30);
         Assert.Contains("banner: Team 2 / ", shown);
         Assert.Contains("players: Red 0, Blue 1, Green 0, Yellow 1", shown);
         int team2Left = int.Parse(Regex.Match(shown, @"walls standing: team 1 0, team 2 (\d)").Groups[1].Value);
@@ -87,9 +76,9 @@ public class TeamPlayTests
         MainMenuController.Instance.optionMenuSelector.RainDataController.reactToSelection(null, 0);
         Assert.Contains("walls standing: team 1 1, team 2 1", shown);
         Assert.True(MapManager.Instance.rainStuff.activeSelf);
-        RunUntil("state: running", 300);
+        Player.Until("state: running", 300, 30);
         Player.Do("key L", "key K");
-        shown = RunUntil("banner:", 9000);
+        shown = Player.Until("banner:", 9000, 30);
         Assert.Contains("banner: Team 1 / ", shown);
         Assert.Contains("walls standing: team 1 1, team 2 0", shown);
         Assert.Equal(1, SoundManager.TimesPlayed("RainWallExplodes"));
@@ -100,8 +89,8 @@ public class TeamPlayTests
         MainMenuController.Instance.optionMenuSelector.GoalDataController.reactToSelection(null, 0);
         PlayerPrefs.DeleteAll();
         Assert.Contains("walls standing: team 1 1, team 2 1", shown);
-        string winner = RunUntil("walls standing: team 1 1, team 2 1", 9000, true).Contains("walls standing: team 1 1, team 2 0") ? "1" : "2";
-        shown = RunUntil("banner:", 300);
+        string winner = Player.Until("walls standing: team 1 1, team 2 1", 9000, 30, true).Contains("walls standing: team 1 1, team 2 0") ? "1" : "2";
+        shown = Player.Until("banner:", 300, 30);
         Assert.Contains("banner: Team " + winner + " / ", shown);
         Assert.Contains(winner == "1" ? "players: Red 1, Blue 0, Green 1, Yellow 0" : "players: Red 0, Blue 1, Green 0, Yellow 1", shown);
         Assert.Equal(0, SoundManager.TimesPlayed("GoalWallExplodes_Last"));
@@ -112,7 +101,7 @@ public class TeamPlayTests
     public void TheLastWallDecidesAndADrawScoresNobody()
     {
         StartGame(2);
-        RunUntil("state: running", 300);
+        Player.Until("state: running", 300, 30);
         RainPointWall[] team1 = UniversalGameController.Instance.rainPointWallManager.GetComponentsInChildren<RainPointWall>().Where(w => w.Team.TeamNumber == Teams.team1).ToArray();
         foreach (RainPointWall wall in team1.Skip(1))
         {
@@ -122,21 +111,21 @@ public class TeamPlayTests
         Assert.Contains("walls standing: team 1 1, team 2 5", shown);
         Assert.Contains("state: running", shown);
         team1[0].disappear();
-        shown = RunUntil("banner:", 300);
+        shown = Player.Until("banner:", 300, 30);
         Assert.Contains("banner: Team 2 / ", shown);
         Assert.Contains("players: Red 0, Blue 1, Green 0, Yellow 1", shown);
         Assert.Equal(1, SoundManager.TimesPlayed("RainWallExplodes_Final"));
 
         StartGame(2);
-        RunUntil("state: running", 300);
+        Player.Until("state: running", 300, 30);
         foreach (RainPointWall wall in UniversalGameController.Instance.rainPointWallManager.GetComponentsInChildren<RainPointWall>())
         {
             wall.disappear();
         }
-        shown = RunUntil("banner:", 300);
+        shown = Player.Until("banner:", 300, 30);
         Assert.Contains("banner: ", shown);
         Assert.Contains("players: Red 0, Blue 0, Green 0, Yellow 0", shown);
-        Assert.Contains("restart in: 14", RunUntil("restart in: 14", 600));
+        Assert.Contains("restart in: 14", Player.Until("restart in: 14", 600, 30));
         Assert.Equal(0, Engine.ExceptionCount);
     }
 
@@ -145,7 +134,7 @@ public class TeamPlayTests
     public void FriendlySphereBurstsOnItsOwnGoal()
     {
         StartGame(3);
-        RunUntil("state: running", 300);
+        Player.Until("state: running", 300, 30);
         UniversalGameController u = UniversalGameController.Instance;
         GoalWall goal = u.goalWallManager.GetComponentsInChildren<GoalWall>().First(w => w.Team.TeamNumber == Teams.team1);
         InkDroppletScript sphere = GlobalPrefabManager.getInkDroppletManager().GetActiveObjects().First(d => !d.HasBeenActivated());
