@@ -14,10 +14,7 @@ public class GameplayRulesTests
     // Arena play with one player for each key, run until the avatars have left the circle
     static List<PlayerAvatarScript> Running(params string[] keys)
     {
-        Player.ToMainMenu();
-        Player.Do("key Return", "run 60", "key Return", "run 60", "key Return", "run 60");
-        Player.Do(keys.SelectMany(k => new[] { "key " + k, "run 10" }).ToArray());
-        Player.Do("key Return", "run 120", "key Return", "run 60");
+        Player.StartGame(0, keys);
         RunWhile(() => Game.gamestate != UniversalGameController.Gamestate.running);
         return GlobalData.getPlayers().Select(p => p.Avatar).ToList();
     }

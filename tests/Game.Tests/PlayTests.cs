@@ -15,26 +15,6 @@ public class PlayTests
         get { return UniversalGameController.Instance; }
     }
 
-    // from the main menu through the mode (so many steps down from Arena) and the map to player select
-    static void ToPlayerSelect(int modeSteps = 0)
-    {
-        Player.Do("key Return", "run 60");
-        for (int i = 0; i < modeSteps; i++)
-        {
-            Player.Do("key DownArrow");
-        }
-        Player.Do("key Return", "run 60", "key Return", "run 60");
-    }
-
-    // the players join with their keys, start, and the description screen starts the game
-    static void StartGame(int modeSteps, params string[] keys)
-    {
-        Player.ToMainMenu();
-        ToPlayerSelect(modeSteps);
-        Player.Do(keys.SelectMany(k => new[] { "key " + k, "run 10" }).ToArray());
-        Player.Do("key Return", "run 120", "key Return");
-    }
-
     static bool blastSeen;
 
     static string UntilState(params UniversalGameController.Gamestate[] states)
@@ -63,7 +43,7 @@ public class PlayTests
     {
         Player.ToMainMenu();
         Player.Do("key DownArrow", "key DownArrow", "key Return", "run 60", "key DownArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key RightArrow", "key Escape", "run 60", "key UpArrow", "key UpArrow");
-        ToPlayerSelect();
+        Player.ToPlayerSelect();
         Assert.Contains("joined: Red A, Blue Pad 2 Key 3, hint", Player.Do("key A", "run 10", "key Joystick2Button3", "run 10", "show"));
         Input.SetAxis("joystick 1 axis 2", -1);
         Player.Do("run 1");
@@ -83,7 +63,7 @@ public class PlayTests
     public void MenuKeysAndADisallowedAxisJoinNobodyAndTwelveIsTheMost()
     {
         Player.ToMainMenu();
-        ToPlayerSelect();
+        Player.ToPlayerSelect();
         Input.SetAxis("joystick 1 axis 1", 1);
         Player.Do("key UpArrow", "key DownArrow", "run 10");
         Input.SetAxis("joystick 1 axis 1", 0);
@@ -101,7 +81,7 @@ public class PlayTests
     public void AnArenaGameIsPlayedToItsWinnerAndTheRestartCountdownStartsTheNext()
     {
         blastSeen = false;
-        StartGame(0, "A", "L");
+        Player.StartGame(0, "A", "L");
         string shown = Player.Until("countdown: 3", 3000, 5);
         Assert.True(shown.Contains("Red inCircle") && shown.Contains("Blue inCircle") && shown.Contains("state: respawning"));
         Assert.Contains("countdown: 2", Player.Until("countdown: 2", 3000, 5));
@@ -153,7 +133,7 @@ public class PlayTests
     [Fact]
     public void InTrailsTheTailGrowsAndADoublePressShootsItsFirst()
     {
-        StartGame(1, "A", "L");
+        Player.StartGame(1, "A", "L");
         UntilState(Running);
         PlayerBody red = GlobalData.getPlayers()[0].Avatar.playerBody;
         Assert.Empty(red.followers);
@@ -181,7 +161,7 @@ public class PlayTests
     [Fact]
     public void ARoundGoesOnUntilOneIsLeft()
     {
-        StartGame(0, "A", "B", "C");
+        Player.StartGame(0, "A", "B", "C");
         UntilState(Running);
         for (int i = 0; i < 6000 && Game.getActiveAvatars().Count == 3; i++)
         {
@@ -203,7 +183,7 @@ public class PlayTests
     [Fact]
     public void TheGameIsWonAtThePointsToWinWhenTwoAhead()
     {
-        StartGame(0, "A", "B", "C");
+        Player.StartGame(0, "A", "B", "C");
         Player.Do("run 60");
         Assert.Equal(2 * GlobalData.pointsPerPlayerToWinRound, GlobalData.getPointsToWinRound());
         List<PlayerData> players = new List<PlayerData>(GlobalData.getPlayers());

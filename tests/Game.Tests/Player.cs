@@ -34,6 +34,26 @@ static class Player
         return Start() + Do("key Return", "run 150");
     }
 
+    // from the main menu through the mode (so many steps down from Arena) and the map to player select
+    public static void ToPlayerSelect(int modeSteps = 0)
+    {
+        Do("key Return", "run 60");
+        for (int i = 0; i < modeSteps; i++)
+        {
+            Do("key DownArrow");
+        }
+        Do("key Return", "run 60", "key Return", "run 60");
+    }
+
+    // the players join with their keys, start, and the description screen starts the game
+    public static void StartGame(int modeSteps, params string[] keys)
+    {
+        ToMainMenu();
+        ToPlayerSelect(modeSteps);
+        Do(keys.SelectMany(k => new[] { "key " + k, "run 10" }).ToArray());
+        Do("key Return", "run 120", "key Return");
+    }
+
     // runs so many frames at a time until show prints the text (or, when gone, no longer prints it), at most the given frames;
     // returns what show printed last
     public static string Until(string text, int frames = 4000, int step = 10, bool gone = false)
