@@ -127,6 +127,7 @@ public static partial class Scenes
             m.universalGameController.multiballOptionCirclers = collection;
         }
         preset.ownOptionCircler = preset.GetComponent<OptionCircler>();
+        preset.ownOptionCircler.savingDataController = preset;
         foreach (OptionCircler c in collection.circlers)
         {
             c.savingDataController = preset;

@@ -15,12 +15,14 @@ public static class Program
     }
 
     // --scene NAME starts another scene (StartMainMenuScene is the boot path), --demo turns demo mode on,
-    // --mobile makes the platform Android, --delete-local-data wipes the saved settings and records at the start
+    // --mobile makes the platform Android, --delete-local-data wipes the saved settings and records at the start,
+    // --one-switch-edition makes the one-switch manager the edition's
     public static void Start(params string[] args)
     {
         Engine.Reset();
         string first = "LoadingScene";
         bool demo = false;
+        bool edition = false;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--scene" && i + 1 < args.Length)
@@ -31,12 +33,16 @@ public static class Program
             {
                 demo = true;
             }
+            else if (args[i] == "--one-switch-edition")
+            {
+                edition = true;
+            }
             else if (args[i] == "--mobile")
             {
                 Application.platform = RuntimePlatform.Android;
             }
         }
-        Scenes.Register(demo);
+        Scenes.Register(demo, edition);
         Engine.LoadScene(first);
         if (Array.IndexOf(args, "--delete-local-data") >= 0)
         {

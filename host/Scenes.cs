@@ -4,10 +4,12 @@ using UnityEngine;
 public static partial class Scenes
 {
     static bool demoMode;
+    static bool oneSwitchEdition;
 
-    public static void Register(bool demo)
+    public static void Register(bool demo, bool edition = false)
     {
         demoMode = demo;
+        oneSwitchEdition = edition;
         Layers();
         Engine.RegisterScene("LoadingScene", LoadingScene);
         Engine.RegisterScene("PreloadingScene", PreloadingScene);

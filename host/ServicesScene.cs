@@ -117,6 +117,7 @@ public static partial class Scenes
         OneSwitchManager os = m.oneSwitchManager;
         os.firstMenuAnimationController = m.firstMenuAnimationController;
         os.gameController = m.universalGameController;
+        os.isOneSwitchEdition = oneSwitchEdition;
         os.playerSelectionFocusGuardian = m.PlayerSelectionGuardian;
         os.UIParent = Go("UIParent", os.gameObject);
         os.messageBarMover = Mover("messageBarMover", os.UIParent);
@@ -138,7 +139,8 @@ public static partial class Scenes
         space.textsToModify.Add(Text("text", space.gameObject));
         space.originalPlayerSelectTextColor = Color.black;
         space.oneSwitchPlayerSelectTextColor = Color.white;
-        space.selectOnUp = space.selectOnDown = m.PlayerSelect_StartGame_Button.GetComponent<ButtonNormal>();
+        space.selectOnUp = m.PlayerSelect_Back_Button.GetComponent<ButtonNormal>();
+        space.selectOnDown = m.PlayerSelect_StartGame_Button.GetComponent<ButtonNormal>();
 
         SteamStatsAndAchievements steam = Make<SteamStatsAndAchievements>("steamStatsAndAchievements", null);
         steam.universalGameController = m.universalGameController;

@@ -36,6 +36,17 @@ public class ModifierTests
     }
 
     [Fact]
+    public void ACustomPresetKeepsItsChangeOverASwitchToAnotherAndBack()
+    {
+        PlayerPrefs.DeleteAll();
+        string shown = ToArenaMapSelection("key LeftArrow", "key LeftArrow", "key LeftArrow", "key LeftArrow", "key LeftArrow", "key DownArrow", "key RightArrow",
+            "key UpArrow", "key RightArrow", "key LeftArrow", "key DownArrow", "show");
+        Assert.Contains("focus: Arena_sphereQuantity \"Half\"", shown);
+        Assert.Contains("modifiers: Custom 1\n", shown.Replace("\r", ""));
+        BackToStandard();
+    }
+
+    [Fact]
     public void ClaustrophobiaShrinksTheFieldAndFillsItWithSpheres()
     {
         string[] start = { "key Return", "run 60", "key A", "key L", "run 30", "key Return", "run 90", "key Return", "run 240" };

@@ -67,6 +67,26 @@ public class OneSwitchTests : IDisposable
         Assert.Contains("one-switch mode  -  5", shown);
     }
 
+    [Fact]
+    public void TheScanOnPlayerSelectReachesBack()
+    {
+        TurnOn();
+        Player.ToPlayerSelect();
+        TapOn("PlayerSelect_Back_Button");
+        Assert.Contains("screen: LevelSelectScreenParent", Player.Do("show"));
+    }
+
+    // the edition names itself on the main menu and turns the mode on at the fourth release
+    [Fact]
+    public void InTheEditionFourReleasesTurnTheModeOn()
+    {
+        Program.Start("--one-switch-edition");
+        Assert.Contains("one-switch: One-Switch Edition | Keep pressing space for one-switch mode\n", Player.Do("run 120", "key Return", "run 150", "show").Replace("\r", ""));
+        Player.Do("key Space", "run 20", "key Space", "run 20", "key Space", "run 20");
+        Assert.False(OneSwitchManager.Instance.oneSwitchModeActive);
+        Assert.Contains("one-switch: One-switch mode active", Player.Do("key Space", "run 20", "show"));
+    }
+
     // Space alone: join on player select, start, pause with a hold in the game and quit to the menus
     [Fact]
     public void SpaceAloneRunsAPracticeGameAndBack()
