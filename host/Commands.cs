@@ -53,7 +53,11 @@ public static class Commands
                 GameObject target = Engine.AllObjects.FirstOrDefault(g => g.name == arg && g.activeInHierarchy);
                 if (target == null)
                 {
-                    output.WriteLine("no active object " + arg);
+                    // no object of that name: a click goes to the button of that text that an OnGUI draws
+                    if (words[0] != "click" || !Engine.ClickButton(arg))
+                    {
+                        output.WriteLine("no active object " + arg);
+                    }
                 }
                 else if (words[0] == "click")
                 {

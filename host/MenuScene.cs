@@ -38,6 +38,13 @@ public static partial class Scenes
         Description(m);
         Pause(m);
         Services(m);
+
+        // the developer's buttons, drawn by OnGUI: "Reset all local data" and "RESET STATS AND ACHIEVEMENTS"
+        if (debugButtons)
+        {
+            Make<DeleteAllLocalDataButton>("DeleteAllLocalDataButton", null).showDebugButtons = true;
+            m.universalGameController.steamStatsAndAchievements.showDebugButtons = true;
+        }
     }
 
     static void FirstScreen(MainMenuController m)

@@ -4,10 +4,12 @@ using UnityEngine;
 public static partial class Scenes
 {
     static bool demoMode;
+    static bool debugButtons;
 
-    public static void Register(bool demo)
+    public static void Register(bool demo, bool debug = false)
     {
         demoMode = demo;
+        debugButtons = debug;
         Layers();
         Engine.RegisterScene("LoadingScene", LoadingScene);
         Engine.RegisterScene("PreloadingScene", PreloadingScene);

@@ -16,10 +16,16 @@ namespace I2.Loc
 
         public static event OnLocalizeCallback OnLocalizeEvent;
 
-        // setting it re-localises everything listening; the choice is kept in PlayerPrefs for the next start
+        // setting it re-localises everything listening; the choice is kept in PlayerPrefs for the next start;
+        // a saved language the table lacks is not taken, its first language (English) is
         public static string CurrentLanguage
         {
-            get { return PlayerPrefs.GetString("I2 Language", "English (United States)"); }
+            get
+            {
+                if (terms == null) Load();
+                string saved = PlayerPrefs.GetString("I2 Language", languages[1]);
+                return languages.IndexOf(saved) > 0 ? saved : languages[1];
+            }
             set
             {
                 PlayerPrefs.SetString("I2 Language", value);

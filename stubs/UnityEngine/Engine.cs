@@ -36,7 +36,7 @@ namespace UnityEngine
             foreach (Component c in comps.ToArray()) if (c is MonoBehaviour m) Refresh(m);
         }
 
-        // one frame: fixed steps with physics, Update, coroutines, LateUpdate, destroys, level load, input edges
+        // one frame: fixed steps with physics, Update, coroutines, LateUpdate, OnGUI, destroys, level load, input edges
         public static void Step()
         {
             Time.frameCount++;
@@ -62,6 +62,7 @@ namespace UnityEngine
             }
             routines.RemoveAll(c => c.done);
             SendAll("LateUpdate");
+            SendAll("OnGUI");
             while (doomed.Count > 0)
             {
                 Object o = doomed[0];
@@ -77,6 +78,16 @@ namespace UnityEngine
                 LoadScene(s);
             }
             Input.EndFrame();
+        }
+
+        // a click on the text of a button that an OnGUI draws: one frame, true when a button took it
+        public static bool ClickButton(string text)
+        {
+            GUILayout.clicked = text;
+            Step();
+            bool taken = GUILayout.clicked == null;
+            GUILayout.clicked = null;
+            return taken;
         }
 
         public static void Step(int frames) { for (int i = 0; i < frames && !QuitRequested; i++) Step(); }

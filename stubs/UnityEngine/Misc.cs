@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Debug, PlayerPrefs, Screen, settings, GUI no-ops, meshes, renderers, camera, assets and attributes.
+// Stand-in for the Unity engine: Debug, PlayerPrefs, Screen, settings, GUI buttons the host clicks (nothing drawn), meshes, renderers, camera, assets and attributes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -83,7 +83,16 @@ namespace UnityEngine
     {
         public static void BeginArea(Rect area) { }
         public static void EndArea() { }
-        public static bool Button(string text) => false;
+
+        // the text the host clicked; the first Button of that text in the next frame's OnGUI takes it and answers true
+        internal static string clicked;
+
+        public static bool Button(string text)
+        {
+            if (text != clicked) return false;
+            clicked = null;
+            return true;
+        }
     }
 
     public class Mesh : Object

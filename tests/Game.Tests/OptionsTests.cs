@@ -72,4 +72,17 @@ public class OptionsTests
         Assert.False(PlayerPrefs.HasKey("soundVolumeSaveKey"));
         Assert.False(PlayerPrefs.HasKey("practice_Arena_score_0_players_on_Classic"));
     }
+
+    // with the developer's buttons shown, "Reset all local data" empties the saved settings;
+    // a saved language the term table lacks gives way to English
+    [Fact]
+    public void ResetAllLocalDataButtonEmptiesTheSavedSettings()
+    {
+        PlayerPrefs.SetString("I2 Language", "Klingon");
+        Program.Start("--debug-buttons");
+        Assert.Contains("focus: Main_Play_Button \"Play\"", Player.Do("run 120", "key Return", "run 150", "show"));
+        Assert.Contains("soundVolumeSaveKey", Player.Do("prefs"));
+        Player.Do("click Reset all local data");
+        Assert.Equal("", Player.Do("prefs"));
+    }
 }

@@ -68,4 +68,15 @@ public class SteamTests
         }
         PlayerPrefs.DeleteAll();
     }
+
+    // with the developer's buttons shown, "RESET STATS AND ACHIEVEMENTS" takes back an achievement earned before
+    [Fact]
+    public void ResetStatsButtonClearsAnEarnedAchievement()
+    {
+        Program.Start("--debug-buttons");
+        Player.Do("run 120");
+        SteamUserStats.SetAchievement("ACHIEVEMENT_Fireworks");
+        Player.Do("click RESET STATS AND ACHIEVEMENTS");
+        Assert.False(Unlocked("ACHIEVEMENT_Fireworks"));
+    }
 }
