@@ -5,11 +5,13 @@ public static partial class Scenes
 {
     static bool demoMode;
     static bool oneSwitchEdition;
+    static bool debugButtons;
 
-    public static void Register(bool demo, bool edition = false)
+    public static void Register(bool demo, bool edition = false, bool debug = false)
     {
         demoMode = demo;
         oneSwitchEdition = edition;
+        debugButtons = debug;
         Layers();
         Engine.RegisterScene("LoadingScene", LoadingScene);
         Engine.RegisterScene("PreloadingScene", PreloadingScene);
