@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -46,6 +47,19 @@ public static class Commands
                 break;
             case "button":
                 Press(() => Input.SetButton(arg, true), () => Input.SetButton(arg, false));
+                break;
+            case "axis":
+                // the name may hold spaces ("joystick 1 axis 2"); the value comes last and stays until set again
+                int space = arg.LastIndexOf(' ');
+                float value;
+                if (space < 0 || !float.TryParse(arg.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                {
+                    output.WriteLine("axis needs a name and a value");
+                }
+                else
+                {
+                    Input.SetAxis(arg.Substring(0, space).Trim(), value);
+                }
                 break;
             case "click":
             case "touch":

@@ -8,6 +8,7 @@ public class UICamera : MonoBehaviour
     public static GameObject selectedObject;
 
     static readonly KeyCode[] arrowKeys = { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow };
+    int verticalPush, horizontalPush;
 
     public static void Notify(GameObject go, string funcName, object obj)
     {
@@ -17,7 +18,7 @@ public class UICamera : MonoBehaviour
         }
     }
 
-    // the arrow keys go to the selected object as OnKey
+    // the arrow keys go to the selected object as OnKey, and so do the gamepad's "Vertical" and "Horizontal" axes as arrow keys
     void Update()
     {
         foreach (KeyCode key in arrowKeys)
@@ -27,5 +28,19 @@ public class UICamera : MonoBehaviour
                 Notify(selectedObject, "OnKey", key);
             }
         }
+        verticalPush = Push("Vertical", verticalPush, KeyCode.UpArrow, KeyCode.DownArrow);
+        horizontalPush = Push("Horizontal", horizontalPush, KeyCode.RightArrow, KeyCode.LeftArrow);
+    }
+
+    // an axis moved from rest past half way sends its arrow key once; it sends again only after coming back
+    int Push(string axis, int last, KeyCode positive, KeyCode negative)
+    {
+        float value = Input.GetAxis(axis);
+        int now = value > 0.5f ? 1 : value < -0.5f ? -1 : 0;
+        if (now != 0 && last == 0)
+        {
+            Notify(selectedObject, "OnKey", now > 0 ? positive : negative);
+        }
+        return now;
     }
 }

@@ -39,7 +39,9 @@ namespace UnityEngine
             if (on && held.Add(id)) down.Add(id);
             else if (!on && held.Remove(id)) up.Add(id);
         }
-        public static void SetKey(KeyCode key, bool isHeld) { Set("k" + key, isHeld); }
+        // KeyCode.MouseN and mouse button N are one button
+        static string Id(KeyCode key) => key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2 ? "m" + (key - KeyCode.Mouse0) : "k" + key;
+        public static void SetKey(KeyCode key, bool isHeld) { Set(Id(key), isHeld); }
         public static void SetButton(string name, bool isHeld) { Set("b" + name, isHeld); }
         public static void SetMouseButton(int button, bool isHeld) { Set("m" + button, isHeld); }
         public static void SetAxis(string name, float value) { axes[name] = value; }
@@ -52,7 +54,7 @@ namespace UnityEngine
         // a key counts in a set; "joystick button N" counts for any pad
         static bool Has(HashSet<string> set, KeyCode key)
         {
-            if (set.Contains("k" + key)) return true;
+            if (set.Contains(Id(key))) return true;
             int n = key - KeyCode.JoystickButton0;
             if (n < 0 || n >= 20) return false;
             for (int pad = 0; pad < 4; pad++) if (set.Contains("k" + (KeyCode.Joystick1Button0 + pad * 20 + n))) return true;

@@ -29,6 +29,17 @@ public class MenuTests
         Assert.Contains("screen: FirstScreenParent\n", Player.Do("button Pause Button", "run 60", "show").Replace("\r", ""));
     }
 
+    // the gamepad's axes work the menu as the arrow keys do, once a push however long it is held
+    [Fact]
+    public void GamepadAxesMoveTheFocusAndTurnASpinnerOncePerPush()
+    {
+        Player.ToMainMenu();
+        Assert.Contains("focus: Main_Practice_Button", Player.Do("axis Vertical -1", "run 30", "show"));
+        string shown = Player.Do("axis Vertical 0", "run 1", "axis Vertical -1", "run 1", "axis Vertical 0", "key Return", "run 60", "axis Horizontal 1", "run 30", "show");
+        Assert.Contains("focus: LanguageSpinner \"Deutsch\"", shown);
+        PlayerPrefs.DeleteAll();
+    }
+
     [Fact]
     public void StartWithOnePlayerInPlayFlashesTheHintAndStays()
     {

@@ -37,7 +37,7 @@ public class PlayTests
         return GlobalData.getPlayers().OrderByDescending(p => p.Score).ToList();
     }
 
-    // a key, a gamepad button, a gamepad axis once the option allows it, and a mouse button: each joins a player of its own
+    // a key, a gamepad button, a gamepad axis once the option allows it, and a mouse button: each joins a player of its own, and the same again takes them out
     [Fact]
     public void PlayersJoinEachWithAButtonOfTheirOwn()
     {
@@ -45,15 +45,11 @@ public class PlayTests
         Player.Do("key DownArrow", "key DownArrow", "key Return", "run 60", "key DownArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key RightArrow", "key Escape", "run 60", "key UpArrow", "key UpArrow");
         Player.ToPlayerSelect();
         Assert.Contains("joined: Red A, Blue Pad 2 Key 3, hint", Player.Do("key A", "run 10", "key Joystick2Button3", "run 10", "show"));
-        Input.SetAxis("joystick 1 axis 2", -1);
-        Player.Do("run 1");
-        Input.SetAxis("joystick 1 axis 2", 0);
-        Assert.Contains("joined: Red A, Blue Pad 2 Key 3, Green Pad 1 Axis 2 -, hint", Player.Do("run 10", "show"));
-        Input.SetMouseButton(1, true);
-        Player.Do("run 1");
-        Input.SetMouseButton(1, false);
-        Assert.Contains("screen: DescriptionLoadingScreenParent", Player.Do("run 10", "key Return", "run 120", "show"));
-        Assert.Equal(new[] { "Red A", "Blue Pad 2 Key 3", "Green Pad 1 Axis 2 -", "Yellow Mouse Button 1" }, GlobalData.getPlayers().Select(p => p.Color.getName() + " " + p.Input.getDescription()));
+        string[] axis = { "axis joystick 1 axis 2 -1", "run 10", "axis joystick 1 axis 2 0", "run 10", "show" };
+        Assert.Contains("joined: Red A, Blue Pad 2 Key 3, Green Pad 1 Axis 2 -, hint", Player.Do(axis));
+        Assert.Contains("joined: Red A, Blue Pad 2 Key 3, hint", Player.Do(axis));
+        Assert.Contains("screen: DescriptionLoadingScreenParent", Player.Do("key Mouse1", "run 10", "key Return", "run 120", "show"));
+        Assert.Equal(new[] { "Red A", "Blue Pad 2 Key 3", "Green Mouse Button 1" }, GlobalData.getPlayers().Select(p => p.Color.getName() + " " + p.Input.getDescription()));
         Assert.Equal(0, Engine.ExceptionCount);
         PlayerPrefs.DeleteAll();
     }
@@ -64,10 +60,7 @@ public class PlayTests
     {
         Player.ToMainMenu();
         Player.ToPlayerSelect();
-        Input.SetAxis("joystick 1 axis 1", 1);
-        Player.Do("key UpArrow", "key DownArrow", "run 10");
-        Input.SetAxis("joystick 1 axis 1", 0);
-        Assert.Contains("joined: , hint", Player.Do("show"));
+        Assert.Contains("joined: , hint", Player.Do("axis joystick 1 axis 1 1", "key UpArrow", "key DownArrow", "run 10", "axis joystick 1 axis 1 0", "show"));
         string[] keys = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M" };
         Player.Do(keys.Select(k => "key " + k).ToArray());
         Assert.Contains("joined: Red A, Blue B, Green C, Yellow D, ", Player.Do("run 30", "show"));
