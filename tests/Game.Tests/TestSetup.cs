@@ -10,6 +10,9 @@ static class TestSetup
     [ModuleInitializer]
     internal static void PointPlayerPrefsAtATemporaryFile()
     {
-        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".prefs"));
+        string file = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".prefs");
+        // a file left by an earlier run under the same process id would hand its settings on
+        File.Delete(file);
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
     }
 }
