@@ -38,6 +38,7 @@ public static partial class Scenes
         Description(m);
         Pause(m);
         Services(m);
+        SelfRunning(m);
     }
 
     static void FirstScreen(MainMenuController m)

@@ -15,12 +15,14 @@ public static class Program
     }
 
     // --scene NAME starts another scene (StartMainMenuScene is the boot path), --demo turns demo mode on,
-    // --mobile makes the platform Android, --delete-local-data wipes the saved settings and records at the start
+    // --mobile makes the platform Android, --delete-local-data wipes the saved settings and records at the start,
+    // --quick-game makes a versus game need one point per other player
     public static void Start(params string[] args)
     {
         Engine.Reset();
         string first = "LoadingScene";
         bool demo = false;
+        bool quick = false;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--scene" && i + 1 < args.Length)
@@ -35,8 +37,12 @@ public static class Program
             {
                 Application.platform = RuntimePlatform.Android;
             }
+            else if (args[i] == "--quick-game")
+            {
+                quick = true;
+            }
         }
-        Scenes.Register(demo);
+        Scenes.Register(demo, quick);
         Engine.LoadScene(first);
         if (Array.IndexOf(args, "--delete-local-data") >= 0)
         {

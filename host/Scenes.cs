@@ -3,11 +3,12 @@ using UnityEngine;
 // the game's scenes, built in code as the editor would have saved them
 public static partial class Scenes
 {
-    static bool demoMode;
+    static bool demoMode, quickGame;
 
-    public static void Register(bool demo)
+    public static void Register(bool demo, bool quick = false)
     {
         demoMode = demo;
+        quickGame = quick;
         Layers();
         Engine.RegisterScene("LoadingScene", LoadingScene);
         Engine.RegisterScene("PreloadingScene", PreloadingScene);

@@ -41,10 +41,15 @@ public class OptionsTests
     }
 
     [Fact]
-    public void LanguageSwitchTranslatesTheLabelsAndIsKept()
+    public void LanguageSwitchTranslatesTheLabelsAndTheScreenTitleAndIsKept()
     {
         PlayerPrefs.DeleteAll();
         Assert.Contains("focus: LanguageSpinner \"Deutsch\"", Options("key RightArrow", "show"));
+        DynamicText title = MainMenuController.Instance.OptionsScreenParent.GetComponentInChildren<DynamicTextTranslator>().text;
+        Assert.Equal("Optionen", title.GetText());
+        Player.Do("key LeftArrow");
+        Assert.Equal("Options", title.GetText());
+        Player.Do("key RightArrow");
         Assert.Contains("focus: Main_Options_Button \"Optionen\"", Player.Do("key Escape", "run 60", "show"));
         Assert.Contains("focus: Main_Play_Button \"Spielen\"", Player.ToMainMenu() + Player.Do("show"));
         PlayerPrefs.DeleteAll();
