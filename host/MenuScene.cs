@@ -38,6 +38,7 @@ public static partial class Scenes
         Description(m);
         Pause(m);
         Services(m);
+        SelfRunning(m);
 
         // the developer's buttons, drawn by OnGUI: "Reset all local data" and "RESET STATS AND ACHIEVEMENTS"
         if (debugButtons)

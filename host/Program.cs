@@ -18,6 +18,7 @@ public static class Program
     // --mobile makes the platform Android, --delete-local-data wipes the saved settings and records at the start,
     // --one-switch-edition makes the one-switch manager the edition's
     // --debug-buttons shows the developer's buttons (click them by their text)
+    // --quick-game makes a versus game need one point per other player
     public static void Start(params string[] args)
     {
         Engine.Reset();
@@ -25,6 +26,7 @@ public static class Program
         bool demo = false;
         bool edition = false;
         bool debugButtons = false;
+        bool quick = false;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--scene" && i + 1 < args.Length)
@@ -47,8 +49,12 @@ public static class Program
             {
                 debugButtons = true;
             }
+            else if (args[i] == "--quick-game")
+            {
+                quick = true;
+            }
         }
-        Scenes.Register(demo, edition, debugButtons);
+        Scenes.Register(demo, edition, debugButtons, quick);
         Engine.LoadScene(first);
         if (Array.IndexOf(args, "--delete-local-data") >= 0)
         {

@@ -6,12 +6,14 @@ public static partial class Scenes
     static bool demoMode;
     static bool oneSwitchEdition;
     static bool debugButtons;
+    static bool quickGame;
 
-    public static void Register(bool demo, bool edition = false, bool debug = false)
+    public static void Register(bool demo, bool edition = false, bool debug = false, bool quick = false)
     {
         demoMode = demo;
         oneSwitchEdition = edition;
         debugButtons = debug;
+        quickGame = quick;
         Layers();
         Engine.RegisterScene("LoadingScene", LoadingScene);
         Engine.RegisterScene("PreloadingScene", PreloadingScene);
