@@ -96,6 +96,7 @@ public static partial class Scenes
             w.transform.localPosition = new Vector3(-39, -16 + 8 * i, 0);
             w.graphics = Spline("graphics", w.gameObject);
             w.wallCollider = w.gameObject;
+            w.tag = "Wall";
             Add<BoxCollider>(w.gameObject).size = new Vector3(1, 7, 100);
             w.isGoldenGoalWall = i == 2;
             r.originalTeam1Walls.Add(w);
@@ -114,6 +115,7 @@ public static partial class Scenes
             GoalWall w = Make<GoalWall>("GoalWall" + (i + 1), g.Team1WallParent.gameObject);
             w.transform.localPosition = new Vector3(-38, -10 + 10 * i, 0);
             w.maxFadingZoom = 3;
+            w.tag = "Wall";
             Spline("graphics", w.gameObject);
             Add<SphereCollider>(w.gameObject).radius = 3;
             g.team1Walls.Add(w);

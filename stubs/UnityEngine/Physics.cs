@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: plain physics — bodies move by velocity, overlapping colliders get trigger and collision messages.
+// Stand-in for the Unity engine: plain physics — bodies move by velocity, solid overlaps push them apart, overlapping colliders get trigger and collision messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,8 +116,13 @@ namespace UnityEngine
                         if (!contacts.Contains((a, b))) { Send(a, ra, "OnTriggerEnter", b); Send(b, rb, "OnTriggerEnter", a); }
                         continue;
                     }
-                    Bounce(ra, a, b);
-                    Bounce(rb, b, a);
+                    // moving bodies are pushed out of a solid contact, by halves when both move
+                    Vector3 n = Normal(a, b, out float depth);
+                    float share = Dynamic(ra) && Dynamic(rb) ? 0.5f : 1f;
+                    if (Dynamic(ra)) ra.position += n * depth * share;
+                    if (Dynamic(rb)) rb.position -= n * depth * share;
+                    if (share < 1f) Exchange(ra, rb, n);
+                    else { Bounce(ra, n); Bounce(rb, -n); }
                     string msg = contacts.Contains((a, b)) ? "OnCollisionStay" : "OnCollisionEnter";
                     Send(a, ra, msg, Hit(b, rb));
                     Send(b, rb, msg, Hit(a, ra));
@@ -143,15 +148,46 @@ namespace UnityEngine
             return Math.Abs(d.x) > e.x + 0.01f || Math.Abs(d.y) > e.y + 0.01f || Math.Abs(d.z) > e.z + 0.01f;
         }
 
-        // a moving body heading into the other is reflected about the normal at the other's closest point
-        static void Bounce(Rigidbody r, Collider self, Collider other)
+        // the way out of the other for the first collider, and how far it overlaps: from the other's closest point,
+        // or, for a box or a centre inside the other, along the axis of least overlap
+        static Vector3 Normal(Collider self, Collider other, out float depth)
+        {
+            Bounds s = self.WorldBounds, o = other.WorldBounds;
+            if (self is SphereCollider sphere)
+            {
+                Vector3 c = s.center, p = other is SphereCollider ? o.center : Vector3.Max(o.min, Vector3.Min(o.max, c));
+                float far = (c - p).magnitude;
+                if (far > 0f)
+                {
+                    depth = sphere.WorldRadius + (other is SphereCollider os ? os.WorldRadius : 0f) - far;
+                    return (c - p) / far;
+                }
+            }
+            Vector3 d = s.center - o.center, e = s.extents + o.extents;
+            int axis = 0;
+            for (int i = 1; i < 3; i++)
+                if (e[i] - Math.Abs(d[i]) < e[axis] - Math.Abs(d[axis])) axis = i;
+            depth = e[axis] - Math.Abs(d[axis]);
+            Vector3 n = Vector3.zero;
+            n[axis] = d[axis] < 0f ? -1f : 1f;
+            return n;
+        }
+
+        // a moving body heading into a static or kinematic one is reflected about the normal
+        static void Bounce(Rigidbody r, Vector3 n)
         {
             if (!Dynamic(r)) return;
-            Bounds o = other.WorldBounds;
-            Vector3 c = self.WorldBounds.center, p = new Vector3(Mathf.Clamp(c.x, o.min.x, o.max.x), Mathf.Clamp(c.y, o.min.y, o.max.y), Mathf.Clamp(c.z, o.min.z, o.max.z));
-            Vector3 n = (c - (p == c ? o.center : p)).normalized;
             float d = Vector3.Dot(r.velocity, n);
             if (d < 0f) r.velocity -= 2f * d * n;
+        }
+
+        // two moving bodies of equal mass heading into each other swap the parts of their velocities along the normal
+        static void Exchange(Rigidbody ra, Rigidbody rb, Vector3 n)
+        {
+            float da = Vector3.Dot(ra.velocity, n), db = Vector3.Dot(rb.velocity, n);
+            if (da >= db) return;
+            ra.velocity += (db - da) * n;
+            rb.velocity += (da - db) * n;
         }
 
         static Collision Hit(Collider c, Rigidbody r)

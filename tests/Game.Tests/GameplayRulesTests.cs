@@ -90,16 +90,16 @@ public class GameplayRulesTests
         Assert.Equal(0, Engine.ExceptionCount);
     }
 
-    // two hostile droplets on a body at once, and one more while it fades, are one death for the game controller;
-    // a white droplet a blast gives its owner's colour kills the next, again once
+    // two hostile droplets of the first avatar to own three on another body at once, and one more while it fades, are one
+    // death for the game controller; a white droplet a blast gives its owner's colour kills the next, again once
     [Fact]
     public void AKillingDropletOrBlastReportsTheDeathOnce()
     {
         List<PlayerAvatarScript> avatars = Running("A", "B", "C");
-        PlayerAvatarScript red = avatars[0], blue = avatars[1], green = avatars[2];
         PrefabManager<InkDroppletScript> droplets = GlobalPrefabManager.getInkDroppletManager();
         List<InkDroppletScript> redOnes = null;
-        RunWhile(() => (redOnes = droplets.GetActiveObjects().Where(d => d.getOwner() == red && d.inkState == InkDroppletScript.InkState.hostile).ToList()).Count < 3);
+        RunWhile(() => (redOnes = droplets.GetActiveObjects().Where(d => d.inkState == InkDroppletScript.InkState.hostile).GroupBy(d => d.getOwner()).Select(g => g.ToList()).FirstOrDefault(g => g.Count >= 3)) == null);
+        PlayerAvatarScript red = redOnes[0].getOwner(), blue = avatars.First(a => a != red), green = avatars.Last(a => a != red);
         Assert.Equal(3, Game.PlayersLeftAlive());
         MoveOnto(redOnes[0], blue.playerBody.transform.position);
         MoveOnto(redOnes[1], blue.playerBody.transform.position);

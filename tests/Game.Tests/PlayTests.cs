@@ -32,6 +32,14 @@ public class PlayTests
         return Game.scoreBoard.scoreLabels.finalMessage.gameObject.activeInHierarchy;
     }
 
+    // the circle the body would orbit from here, a turn a second anticlockwise, reaches past a wall
+    static bool OrbitMeetsAWall(Rigidbody body, Vector3 arena)
+    {
+        Vector3 v = body.velocity, centre = body.position + new Vector3(-v.y, v.x) / (2 * Mathf.PI);
+        float radius = v.magnitude / (2 * Mathf.PI);
+        return Mathf.Abs(centre.x) + radius > arena.x || Mathf.Abs(centre.y) + radius > arena.y;
+    }
+
     static List<PlayerData> ByScore()
     {
         return GlobalData.getPlayers().OrderByDescending(p => p.Score).ToList();
@@ -75,8 +83,8 @@ public class PlayTests
         Assert.DoesNotContain(" M,", Player.Do("show"));
     }
 
-    // 3-2-1, the avatars leave the circle and answer their own keys; rounds are scored until one leads by two at the
-    // points to win; the banner names the winner, and the restart countdown, shortened by presses, starts the next game
+    // 3-2-1, the avatars leave the circle and answer their own keys; one that orbits into a wall stays inside; rounds are
+    // scored, with droplets hitting the walls, until one leads by two at the points to win; the banner names the winner, and the restart countdown, shortened by presses, starts the next game
     [Fact]
     public void AnArenaGameIsPlayedToItsWinnerAndTheRestartCountdownStartsTheNext()
     {
@@ -92,6 +100,20 @@ public class PlayTests
         Assert.True(shown.Contains("Red orbiting") && shown.Contains("Blue flying"));
         Assert.Contains("Blue orbiting", Player.Do("run 30", "key L", "show"));
         Player.Do("run 30", "key A", "run 30", "key L");
+        Vector3 arena = GlobalData.getCurrentMapBounds().max;
+        Rigidbody red = GlobalData.getPlayers()[0].Avatar.playerBody.GetComponent<Rigidbody>();
+        for (int i = 0; i < 600 && !OrbitMeetsAWall(red, arena); i++)
+        {
+            Player.Do("run 1");
+        }
+        Assert.Contains("Red orbiting", Player.Do("key A", "show"));
+        for (int i = 0; i < 1000; i += 5)
+        {
+            Player.Do("run 5");
+            Assert.True(Mathf.Abs(red.position.x) < arena.x && Mathf.Abs(red.position.y) < arena.y);
+        }
+        Assert.Contains("Red orbiting", Player.Do("show"));
+        Player.Do("key A");
 
         int toWin = Engine.AllObjects.Select(g => g.GetComponent<GlobalVariablesSetter>()).First(s => s != null).pointsPerPlayerToWinRound;
         Assert.Equal(toWin, GlobalData.pointsPerPlayerToWinRound);
@@ -117,6 +139,7 @@ public class PlayTests
             }
         }
         Assert.True(blastSeen);
+        Assert.True(SoundManager.TimesPlayed("DroppletHitWall") > 0);
         Assert.Contains("banner: " + ByScore()[0].Color.getName() + " / ", Player.Do("show"));
 
         Player.Until("restart in: 14", 3000, 5);

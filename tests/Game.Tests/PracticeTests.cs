@@ -61,20 +61,20 @@ public class PracticeTests
         StartPractice(0);
         UniversalGameController game = UniversalGameController.Instance;
         Assert.True(game.evilAvatars.Count > 0 && game.evilAvatars.All(a => a.isEvil && a.PlayerColor == GlobalColors.Black && a.gameObject.activeSelf));
-        string first = Player.Until("banner: ");
+        string first = Player.Do("run 60", "key A") + Player.Until("banner: ");
         Assert.Contains("avatars: Red out", first);
         Assert.Contains("players: Red " + Activated() + "\n", first.Replace("\r", ""));
-        Assert.Contains("banner: You scored 3 points / New record!", first);
-        Assert.Equal(3, PlayerPrefs.GetInt(ArenaKey));
+        Assert.Contains("banner: You scored 5 points / New record!", first);
+        Assert.Equal(5, PlayerPrefs.GetInt(ArenaKey));
 
-        Assert.Contains("banner: You scored 3 points / One more point for the record!", NextRound(0, 40));
-        Assert.Contains("banner: You scored 2 points / Your record is 3", NextRound(40, 20));
-        Assert.Equal(3, PlayerPrefs.GetInt(ArenaKey));
+        Assert.Contains("banner: You scored 5 points / One more point for the record!", NextRound());
+        Assert.Contains("banner: You scored 4 points / Your record is 5", NextRound(20, 20));
+        Assert.Equal(5, PlayerPrefs.GetInt(ArenaKey));
 
         string tables = Player.Do("key Escape", "run 60", "key DownArrow", "key DownArrow", "key DownArrow", "key Return", "run 200", "key Return", "run 60", "show");
         Assert.Contains("map shown: Classic", tables);
-        Assert.Contains("records: 1:3\n", tables.Replace("\r", ""));
-        Assert.Equal(3, Leaderboard(ArenaKey));
+        Assert.Contains("records: 1:5\n", tables.Replace("\r", ""));
+        Assert.Equal(5, Leaderboard(ArenaKey));
         Assert.Equal(0, Engine.ExceptionCount);
     }
 
@@ -84,6 +84,7 @@ public class PracticeTests
     public void EachPracticeModeScoresByItsOwnRule()
     {
         StartPractice(1);
+        Player.Do("run 150", "key A");
         UniversalGameController game = UniversalGameController.Instance;
         int longest = 0, longestBlack = 0;
         while (game.gamestate == UniversalGameController.Gamestate.running)

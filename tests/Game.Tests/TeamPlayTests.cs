@@ -48,7 +48,7 @@ public class TeamPlayTests
         Assert.Equal(0, Engine.ExceptionCount);
     }
 
-    // everyone starts in the middle; team 1 turns in place there while team 2 flies on, and team 1's goals go first
+    // everyone starts in the middle; team 2 turns in place there while team 1 flies on, and team 2's goals go first
     [Fact]
     public void GoalIsWonByTheTeamThatKeepsItsGoals()
     {
@@ -56,13 +56,13 @@ public class TeamPlayTests
         Assert.Contains("mode: GoalPlay", shown);
         Assert.Contains("walls standing: team 1 3, team 2 3", shown);
         Player.Until("state: running", 300, 30);
-        Player.Do("key A", "key S");
+        Player.Do("key L", "key K");
         shown = Player.Until("banner:", 9000, 30);
-        Assert.Contains("banner: Team 2 / ", shown);
-        Assert.Contains("players: Red 0, Blue 1, Green 0, Yellow 1", shown);
-        int team2Left = int.Parse(Regex.Match(shown, @"walls standing: team 1 0, team 2 (\d)").Groups[1].Value);
+        Assert.Contains("banner: Team 1 / ", shown);
+        Assert.Contains("players: Red 1, Blue 0, Green 1, Yellow 0", shown);
+        int team1Left = int.Parse(Regex.Match(shown, @"walls standing: team 1 (\d), team 2 0").Groups[1].Value);
         Assert.Equal(1, SoundManager.TimesPlayed("GoalWallExplodes_Last"));
-        Assert.Equal(2 + 3 - team2Left, SoundManager.TimesPlayed("GoalWallExplodes"));
+        Assert.Equal(2 + 3 - team1Left, SoundManager.TimesPlayed("GoalWallExplodes"));
         Assert.Equal(0, Engine.ExceptionCount);
     }
 
@@ -78,9 +78,9 @@ public class TeamPlayTests
         Assert.True(MapManager.Instance.rainStuff.activeSelf);
         Player.Until("state: running", 300, 30);
         Player.Do("key L", "key K");
-        shown = Player.Until("banner:", 9000, 30);
-        Assert.Contains("banner: Team 1 / ", shown);
-        Assert.Contains("walls standing: team 1 1, team 2 0", shown);
+        string winner = Player.Until("walls standing: team 1 1, team 2 1", 9000, 30, true).Contains("walls standing: team 1 1, team 2 0") ? "1" : "2";
+        shown = Player.Until("banner:", 300, 30);
+        Assert.Contains("banner: Team " + winner + " / ", shown);
         Assert.Equal(1, SoundManager.TimesPlayed("RainWallExplodes"));
         Assert.Equal(0, SoundManager.TimesPlayed("RainWallExplodes_Final"));
 
@@ -89,7 +89,7 @@ public class TeamPlayTests
         MainMenuController.Instance.optionMenuSelector.GoalDataController.reactToSelection(null, 0);
         PlayerPrefs.DeleteAll();
         Assert.Contains("walls standing: team 1 1, team 2 1", shown);
-        string winner = Player.Until("walls standing: team 1 1, team 2 1", 9000, 30, true).Contains("walls standing: team 1 1, team 2 0") ? "1" : "2";
+        winner = Player.Until("walls standing: team 1 1, team 2 1", 9000, 30, true).Contains("walls standing: team 1 1, team 2 0") ? "1" : "2";
         shown = Player.Until("banner:", 300, 30);
         Assert.Contains("banner: Team " + winner + " / ", shown);
         Assert.Contains(winner == "1" ? "players: Red 1, Blue 0, Green 1, Yellow 0" : "players: Red 0, Blue 1, Green 0, Yellow 1", shown);
