@@ -62,8 +62,8 @@ public class GameplayRulesTests
     [Fact]
     public void ReleasedBodyFliesStraightAndItsButtonTurnsIt()
     {
-        Player.ToMainMenu();
-        Player.Do("key Return", "run 60", "key Return", "run 60", "key Return", "run 60", "key A", "run 10", "key L", "run 10", "key Return", "run 120", "key Return", "run 60");
+        Player.StartGame(0, "A", "L");
+        Player.Do("run 60");
         RunWhile(() => Game.gamestate != UniversalGameController.Gamestate.respawning);
         Assert.Contains("Red inCircle", Player.Do("run 30", "key A", "show"));
         RunWhile(() => Game.gamestate != UniversalGameController.Gamestate.running);

@@ -8,9 +8,8 @@ public class PauseTests
     // from the main menu through Play, Arena and the map selection (the given keys there) to a running game of Red and Blue
     static void ToArenaGame(params string[] mapKeys)
     {
-        Player.Do("key Return", "run 60", "key Return", "run 60");
-        Player.Do(mapKeys);
-        Player.Do("key Return", "run 60", "key A", "run 30", "key L", "run 30", "key Return", "run 120", "key Return", "run 400");
+        Player.ToPlayerSelect(0, mapKeys);
+        Player.Do("key A", "run 30", "key L", "run 30", "key Return", "run 120", "key Return", "run 400");
     }
 
     static string Line(string shown, string start)

@@ -34,15 +34,17 @@ static class Player
         return Start() + Do("key Return", "run 150");
     }
 
-    // from the main menu through the mode (so many steps down from Arena) and the map to player select
-    public static void ToPlayerSelect(int modeSteps = 0)
+    // from the main menu through the mode (so many steps down from Arena) and the map (the given keys there) to player select
+    public static void ToPlayerSelect(int modeSteps = 0, params string[] onMapSelection)
     {
         Do("key Return", "run 60");
         for (int i = 0; i < modeSteps; i++)
         {
             Do("key DownArrow");
         }
-        Do("key Return", "run 60", "key Return", "run 60");
+        Do("key Return", "run 60");
+        Do(onMapSelection);
+        Do("key Return", "run 60");
     }
 
     // the players join with their keys, start, and the description screen starts the game

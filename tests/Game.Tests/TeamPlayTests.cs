@@ -10,11 +10,8 @@ public class TeamPlayTests
     static string StartGame(int modeBelowArena, params string[] onMapSelection)
     {
         Player.ToMainMenu();
-        Player.Do("key Return", "run 60");
-        Player.Do(Enumerable.Repeat("key DownArrow", modeBelowArena).ToArray());
-        Player.Do("key Return", "run 60");
-        Player.Do(onMapSelection);
-        Player.Do("key Return", "run 60", "key A", "key L", "key S", "key K", "run 30", "key Return", "run 120", "key Return");
+        Player.ToPlayerSelect(modeBelowArena, onMapSelection);
+        Player.Do("key A", "key L", "key S", "key K", "run 30", "key Return", "run 120", "key Return");
         return Player.Until("state: respawning", 600, 30);
     }
 

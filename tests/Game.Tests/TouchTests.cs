@@ -37,7 +37,7 @@ public class TouchTests : IDisposable
             }
             Player.Do("key Escape", "run 60", "key UpArrow", "key UpArrow");
         }
-        Player.Do("key Return", "run 60", "key Return", "run 60", "key Return", "run 60");
+        Player.ToPlayerSelect();
     }
 
     static BigTouchButton Button(int number)
