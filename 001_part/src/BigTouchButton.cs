@@ -130,7 +130,7 @@ public class BigTouchButton : MonoBehaviour, SingleButtonInput
                 {
                     if (DemoMode.ShouldSimulateInput())
                     {
-                        lastActuallyPressedMicroButton_NoDemoMode.pressedDown();
+                        lastActuallyPressedMicroButton_NoDemoMode?.pressedDown();
                         return true;
                     }
                     else

@@ -100,6 +100,11 @@ public class ButtonNormal : MenuItemInterface
 			dynamicLabel.SetText(LocalizationManager.GetTermTranslation(localizationTerm.Term));
 		}
 	}
+
+	void OnDestroy()
+	{
+		LocalizationManager.OnLocalizeEvent -= CustomLocalization;
+	}
 	
 	public void initialize(bool forced)
 	{

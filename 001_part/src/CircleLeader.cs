@@ -126,7 +126,6 @@ public class CircleLeader : MonoBehaviour {
 		for (int i = 0; i < this.followers.Length; i++) {
 			if (this.followers[i] != null) {
 				indexLastFollowerFound = i;
-				break;
 			}
 		}
 

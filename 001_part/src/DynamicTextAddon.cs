@@ -29,7 +29,7 @@ public class DynamicTextAddon : MonoBehaviour {
 			}
 			string anotherText = new string(originalChars);
 
-			text.SetText(newText);
+			text.SetText(anotherText);
 			text.Update();
 			
 			Bounds rendererBounds = fontRendererForCenterCorrection.bounds;

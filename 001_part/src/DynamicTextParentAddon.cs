@@ -13,6 +13,7 @@ public class DynamicTextParentAddon : MonoBehaviour {
     private Vector3 originalLocalPosition;
     private Vector3 originalLocalEulerAngles;
 
+    [SerializeField]
     private Transform parentTransform;
 
     // Use this for initialization

@@ -27,4 +27,9 @@ public class DynamicTextTranslator : MonoBehaviour {
             textLabel.Update();
         }
     }
+
+    void OnDestroy()
+    {
+        LocalizationManager.OnLocalizeEvent -= CustomLocalization;
+    }
 }

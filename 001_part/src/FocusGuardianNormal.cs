@@ -198,7 +198,7 @@ public class FocusGuardianNormal : MonoBehaviour, FocusGuardInterface
 		lastHoveredMouseButtonBeforeMouseMove = null;
 		if ((MainMenuController.CurrentControlMethod != ControlMethod.mouse && MainMenuController.CurrentControlMethod != ControlMethod.touch) || alwaysKeepFocusOnOne || ( OneSwitchManager.Instance != null && OneSwitchManager.Instance.oneSwitchModeActive) )
 		{
-			if ( !OneSwitchManager.Instance.oneSwitchModeActive && rememberLastFocusHolder && lastNormalFocusHolder != null)
+			if ( (OneSwitchManager.Instance == null || !OneSwitchManager.Instance.oneSwitchModeActive) && rememberLastFocusHolder && lastNormalFocusHolder != null)
 			{
 				focusNowOn(lastNormalFocusHolder, true);
 			}

@@ -34,7 +34,7 @@ public static class GlobalData
 
 	public const float goalMinimalMapZoom = 19f;
 	public const float goalMaximumMapZoom = 35f;
-	public const float goalAboveTwelveMaximumMapZoom = 10f;
+	public const float goalAboveTwelveMaximumMapZoom = 45f;
 	
 	private const string guiBorderPercentageSaveKey = "Option_Save_GuiBorderPercentage";
 	private const string allowAxisInputSaveKey = "AllowAxisInputSaveKey";

@@ -20,6 +20,7 @@ public class GoalWallManager : MonoBehaviour
     private List<GoalWall> team2Walls = new List<GoalWall>();
     private UniversalGameController gameController;
     private bool trainingMode;
+    private bool wallsBuiltInTrainingMode;
     private bool goldenGoal;
     private static int numberOfWallsPerSide = 3;
     private float lastPixelPerWorldUnit = -1f;
@@ -49,9 +50,10 @@ public class GoalWallManager : MonoBehaviour
         }
 
         goldenGoal = !trainingMode && GoalGoldenGoalDataController.GoldenGoalModifier == GoldenGoalModification.On;
-        if (lastPixelPerWorldUnit != GlobalData.getPixelPerWorldUnit() || !team1.TeamColor.sameColor(team1Color) || !team2.TeamColor.sameColor(team2Color) || trainingMode != (GlobalData.GameMode == GameMode.GoalPractice))
+        if (lastPixelPerWorldUnit != GlobalData.getPixelPerWorldUnit() || !team1.TeamColor.sameColor(team1Color) || !team2.TeamColor.sameColor(team2Color) || trainingMode != wallsBuiltInTrainingMode)
         {
             lastPixelPerWorldUnit = GlobalData.getPixelPerWorldUnit();
+            wallsBuiltInTrainingMode = trainingMode;
             transform.localScale = new Vector3(GlobalData.getMapZoom(), GlobalData.getMapZoom(), 1);
             if (Team2WallParent != null)
             {
@@ -206,7 +208,7 @@ public class GoalWallManager : MonoBehaviour
             bothSidesPresent = true;
         }
 
-        if (goalWall.Team.TeamNumber == Teams.Team1)
+        if (!team2Walls.Contains(goalWall))
         {
             if (wallsLeftTeam1 == 3)
             {

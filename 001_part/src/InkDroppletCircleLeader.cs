@@ -135,7 +135,6 @@ public class InkDroppletCircleLeader : MonoBehaviour {
 		for (int i = 0; i < this.followingDropplets.Length; i++) {
 			if (this.followingDropplets[i] != null) {
 				indexLastDroppletFound = i;
-				break;
 			}
 		}
 

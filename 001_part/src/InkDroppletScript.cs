@@ -723,7 +723,7 @@ public class InkDroppletScript : ObjectTopLevelScript
 			
 			if(UniversalGameController.endTrainingAfterFirstDeath)
 			{
-				questionMarkAvatarsAreEvil = !killedAvatar.Killer.isEvil;
+				questionMarkAvatarsAreEvil = killedAvatar.Killer == null || !killedAvatar.Killer.isEvil;
 			}
 			else
 			{

@@ -99,6 +99,7 @@ public class InkDroppletSphereScript : MonoBehaviour {
 		flashedNormalColor = true;
 		flashCounter =  int.MaxValue;
 		flashOnlyOnce = true;
+		firstFlashSkipped = true;
 	}
 	
 	
@@ -135,9 +136,8 @@ public class InkDroppletSphereScript : MonoBehaviour {
 						firstFlashSkipped = true;
 						flashedNormalColor = true;
 					}
-					// In flashOnce mode this ends after one highlight phase. If firstFlashSkipped
-					// was still false, the normal-colour write above was skipped and the highlight
-					// colours stay in the mesh.
+					// In flashOnce mode this ends after one highlight phase, with the normal colour
+					// written back above.
 					if (flashOnlyOnce) { // stop flashing also on the normal color
 						flashing = false;
 					}

@@ -205,7 +205,7 @@ public class LoadingScreenMenuController : MonoBehaviour
 	}
 	public void StartButtonPressed()
 	{
-		if(Time.frameCount > frameOfLoadingFinish + 5 && !mainMenuTransitionStarted)
+		if(Time.frameCount - 5 > frameOfLoadingFinish && !mainMenuTransitionStarted)
 		{
 			goto_MainGame();
 			AudioManager.Instance.ButtonActivated ();

@@ -599,7 +599,7 @@ public class MainMenuController : MonoBehaviour
 			// with the frame option there seem to be no nan errors arising
 			// still theoretically there might be a time option necessary, but
 			// it is hard to test if that is really true
-			if (Time.frameCount > frameOfLastLevelLoadingFininsh + 2)
+			if (Time.frameCount - 2 > frameOfLastLevelLoadingFininsh)
 			{
 				goto_Game_From_DescriptonLoading();
 			}
@@ -1450,7 +1450,7 @@ public class MainMenuController : MonoBehaviour
 		
 		gameRestartSheduled = GameRestartSheduled.none;
 		
-		GamePauseMainAnimationController.disappearOverTime(modeSelectAnimationController, true, false);
+		GamePauseMainAnimationController.disappearOverTime(modeSelectTrainingAnimationController, true, false);
 		pauseButton.SetActive(false);
 	}
 

@@ -189,11 +189,11 @@ public class MenuAnimationControllerUniversal : MonoBehaviour {
                 else if (screenAspectRatio > 1.3114754098360655737704918032787f) {
                     Logo_16x9.SetActive(false);
                     Logo_16x10.SetActive(false);
-                    Logo_4x3.SetActive(false);
-                    Logo_5x4.SetActive(true);
+                    Logo_4x3.SetActive(true);
+                    Logo_5x4.SetActive(false);
 
-                    Logo_Avatar_5x4.CustomStart();
-                    Logo_Avatar_5x4.updateMeshes();
+                    Logo_Avatar_4x3.CustomStart();
+                    Logo_Avatar_4x3.updateMeshes();
                 }
                 else { // 5:4 is the worst common scaling - WXGA(n), UVGA, OLED TouchWall does scale the sides
                     Logo_16x9.SetActive(false);

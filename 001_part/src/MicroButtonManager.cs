@@ -63,7 +63,7 @@ public class MicroButtonManager : MonoBehaviour {
 
 		rowsOverall = rowsPerButton*3;
 		columnsOverall = columnsPerButton*5;
-		rowHeight = 20/columnsPerButton;
+		rowHeight = 20/rowsPerButton;
 		columnWidth = 20/columnsPerButton;
 		microButtonsRC = new MicroButton[rowsOverall,columnsOverall];
 		microButtonsInAreaLRF = new List<MicroButton>[36];
@@ -604,7 +604,7 @@ public class MicroButtonManager : MonoBehaviour {
 	public void highlightEverythingInitially() {
 		if(anyBigButtonsInUse()) {
 			for(int i=0; i<microButtonsAll.Count; i++) {
-				microButtonsAll[i].startHighlighting(Time.time);
+				microButtonsAll[i].startHighlighting(highlightingTimer);
 			}
 		}
 	}

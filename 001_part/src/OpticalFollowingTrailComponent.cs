@@ -31,6 +31,7 @@ public class OpticalFollowingTrailComponent : MonoBehaviour {
 		DensityAndAliasingData data = DensityAndAliasingChooser.getPlayerAvatarChooser().getBestDensityAndAliasingDataFor(standardIndicatorScale);
 		
 		graphics.SetAntialiasingWidth(data.AliasingWidth);
+		graphics.SetFillColor1(color);
 		graphics.RefreshMesh();
 		
 		standardLocalEulerAngles = transform.eulerAngles;

@@ -175,6 +175,10 @@ public class OptionCircler : MenuItemInterface
 		descriptiveText.SetText( LocalizationManager.GetTermTranslation( descriptiveTextLocalization.Term ) );
 	}
 
+	void OnDestroy(){
+		I2.Loc.LocalizationManager.OnLocalizeEvent -= CustomLocalization;
+	}
+
 	
 	public override bool IsActive {
 		get {

@@ -88,6 +88,8 @@ public class ScoreBoardFinalMessage : MonoBehaviour {
 
     void initialize()
     {
+        initialized = true;
+
         // The bonus message starts last, so the end of its movement marks the point where the
         // whole banner has appeared.
         bonusMessageParent.MovementStoppedEventHandler +=  appeared;

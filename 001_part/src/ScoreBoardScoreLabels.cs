@@ -462,7 +462,7 @@ public class ScoreBoardScoreLabels : MonoBehaviour {
 
 		pointsToWinMessage.hide();
 
-		for(int i = 0; i<allScoreLabels.Count; i++){
+		for(int i = 0; allScoreLabels != null && i<allScoreLabels.Count; i++){
 			allScoreLabels[i].hide();
 		}
 	}

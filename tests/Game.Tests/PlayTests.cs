@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -195,7 +197,8 @@ public class PlayTests
         Assert.Equal(2, Game.getActiveAvatars().Single().Player.Score);
     }
 
-    // with three players the leader wins at (3 - 1) x the points per player, and only when two points ahead
+    // with three players the leader wins at (3 - 1) x the points per player, and only when two points ahead;
+    // the next game's banner reports its appearance once, as the first did
     [Fact]
     public void TheGameIsWonAtThePointsToWinWhenTwoAhead()
     {
@@ -214,6 +217,14 @@ public class PlayTests
             Assert.Equal(scores[1] == toWin, Game.scoreBoard.scoreLabels.GameFinished);
         }
         Assert.Equal(players[1].Color.getName(), Game.scoreBoard.scoreLabels.finalMessage.winnerName.GetText());
+        Player.Until("restart in: 14", 3000, 5);
+        Player.Do("key A", "key B", "key C", "key A", "key B", "key C", "key A");
+        Player.Until("countdown: 3", 3000, 5);
+        players[0].Score = toWin;
+        Game.endRoundAndShowScoreboard(false);
+        Player.Until("restart in", 3000, 5);
+        MoveInPlaceWithCurve slide = Game.scoreBoard.scoreLabels.finalMessage.bonusMessageParent;
+        Assert.Single(((Delegate)typeof(MoveInPlaceWithCurve).GetField("MovementStoppedEventHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(slide)).GetInvocationList());
         Assert.Equal(0, Engine.ExceptionCount);
     }
 }
