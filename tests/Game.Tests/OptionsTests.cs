@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using System.Reflection;
 using I2.Loc;
 using UnityEngine;
 using Xunit;
@@ -44,18 +42,13 @@ public class OptionsTests
         PlayerPrefs.DeleteAll();
     }
 
-    static Delegate[] LanguageListeners()
-    {
-        return ((Delegate)typeof(LocalizationManager).GetField("OnLocalizeEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).GetInvocationList();
-    }
-
     // the loading screen's button, gone once the menu is in, and the last start's title, spinner and button no longer listen for a language switch
     [Fact]
     public void LanguageSwitchTranslatesTheLabelsAndTheScreenTitleAndIsKept()
     {
         PlayerPrefs.DeleteAll();
         Assert.Contains("focus: LanguageSpinner \"Deutsch\"", Options("key RightArrow", "show"));
-        Assert.DoesNotContain(LanguageListeners(), l => ReferenceEquals(((Component)l.Target).gameObject, LoadingScreenMenuController.instance.LoadingScreen_Start_Button));
+        Assert.DoesNotContain(Player.Listeners(typeof(LocalizationManager), "OnLocalizeEvent"), l => ReferenceEquals(((Component)l.Target).gameObject, LoadingScreenMenuController.instance.LoadingScreen_Start_Button));
         DynamicTextTranslator translator = MainMenuController.Instance.OptionsScreenParent.GetComponentInChildren<DynamicTextTranslator>();
         object[] gone = { translator, Engine.AllObjects.First(g => g.name == "LanguageSpinner").GetComponent<OptionCircler>(), MainMenuController.Instance.Main_Play_Button.GetComponent<ButtonNormal>() };
         DynamicText title = translator.text;
@@ -65,7 +58,7 @@ public class OptionsTests
         Player.Do("key RightArrow");
         Assert.Contains("focus: Main_Options_Button \"Optionen\"", Player.Do("key Escape", "run 60", "show"));
         Assert.Contains("focus: Main_Play_Button \"Spielen\"", Player.ToMainMenu() + Player.Do("show"));
-        Assert.DoesNotContain(LanguageListeners(), l => gone.Any(g => ReferenceEquals(g, l.Target)));
+        Assert.DoesNotContain(Player.Listeners(typeof(LocalizationManager), "OnLocalizeEvent"), l => gone.Any(g => ReferenceEquals(g, l.Target)));
         PlayerPrefs.DeleteAll();
     }
 

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -224,7 +222,7 @@ public class PlayTests
         Game.endRoundAndShowScoreboard(false);
         Player.Until("restart in", 3000, 5);
         MoveInPlaceWithCurve slide = Game.scoreBoard.scoreLabels.finalMessage.bonusMessageParent;
-        Assert.Single(((Delegate)typeof(MoveInPlaceWithCurve).GetField("MovementStoppedEventHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(slide)).GetInvocationList());
+        Assert.Single(Player.Listeners(typeof(MoveInPlaceWithCurve), "MovementStoppedEventHandler", slide));
         Assert.Equal(0, Engine.ExceptionCount);
     }
 }

@@ -29,6 +29,13 @@ static class Player
         pools.GetField("currentNumberOfBlasts", statics).SetValue(null, pools.GetField("initialNumberOfBlasts", statics).GetValue(null));
     }
 
+    // who listens to an event of the game's: a static one, or one of the given object
+    public static System.Delegate[] Listeners(System.Type type, string name, object owner = null)
+    {
+        BindingFlags where = BindingFlags.NonPublic | (owner == null ? BindingFlags.Static : BindingFlags.Instance);
+        return ((System.Delegate)type.GetField(name, where).GetValue(owner)).GetInvocationList();
+    }
+
     public static string ToMainMenu()
     {
         return Start() + Do("key Return", "run 150");
