@@ -131,7 +131,7 @@ public class MicroButtonManager : MonoBehaviour {
 	private List<Vector3> UnionOfPolygonsWithShavedOffBorder(List<List<IntPoint>> polygons) {
 		Clipper clipper = new Clipper();
 		clipper.AddPolygons(polygons, PolyType.ptClip);
-		clipper.Execute(ClipType_Clipper.ctUnion, polygons, PolyFillType.pftNonZero, PolyFillType.pftNonZero);
+		clipper.Execute(ClipType.ctUnion, polygons, PolyFillType.pftNonZero, PolyFillType.pftNonZero);
 
 		return shaveBorderOffPolygon(polygons[0]);
 	}
