@@ -88,14 +88,14 @@ public class BigTouchButton : MonoBehaviour, SingleButtonInput
         }
 
         this.color = color;
-        bigBackground.SetFillColor1((Color)color.Color);
+        bigBackground.SetFillColor1(color.Color);
         bigBackground.RefreshMesh();
     }
 
     public void setColorOnly(ColorContainer color)
     {
         this.color = color;
-        bigBackground.SetFillColor1((Color)color.Color);
+        bigBackground.SetFillColor1(color.Color);
         bigBackground.RefreshMesh(false, false, false);
     }
 

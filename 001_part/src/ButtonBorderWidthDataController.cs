@@ -10,7 +10,7 @@ public class ButtonBorderWidthDataController : DataController {
 
 	public override int getInitialSelection ()
 	{
-		return (int)(((float)GlobalData.getGuiBorderPercentageSetByUser()) / 2f);
+		return (int)(GlobalData.getGuiBorderPercentageSetByUser() / 2f);
 	}
 
 

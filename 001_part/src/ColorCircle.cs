@@ -38,7 +38,7 @@ public class ColorCircle : MonoBehaviour
 		{
 			Color32 newColor = colors[i].Color;
 			newColor.a = alpha;
-			ragespline.SetOutlineColor1((Color)newColor);
+			ragespline.SetOutlineColor1(newColor);
 			ragespline.RefreshMesh(false,false,false);
 
 			colorCircleMaster.allPlayerMeshColors.Add(mesh.colors32);

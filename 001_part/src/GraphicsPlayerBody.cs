@@ -78,7 +78,7 @@ public class GraphicsPlayerBody : MonoBehaviour {
 		
 		standardMainColors = deathFadeMesh.colors32;
 				
-		List<Color32> fadingColors = container.getFadeProgression((byte)30, 100);
+		List<Color32> fadingColors = container.getFadeProgression(30, 100);
 		
 		deathFadingColors = new List<Color32[]>();
 		for(int i = 0; i < fadingColors.Count; i++){

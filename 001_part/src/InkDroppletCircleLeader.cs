@@ -71,7 +71,7 @@ public class InkDroppletCircleLeader : MonoBehaviour {
     			break;
     	}
 
-		this.radius = Mathf.Lerp (55f, 80f, ((float)numberOfDropplets/(float)(21)));
+		this.radius = Mathf.Lerp (55f, 80f, ((float)numberOfDropplets/21));
         this.angleDirection = (int)((Random.Range(0, 2) - 0.5f) * 2f);
 		transform.position = new Vector3(0, this.radius, 0);
 		this.incrementAngle = 135f/*be10s*/ * 100 /* cm */ / (this.radius * Mathf.PI);

@@ -581,7 +581,7 @@ public class InkDroppletScript : ObjectTopLevelScript
 		
 		if(collision.transform.CompareTag("Player"))
 		{	
-			PlayerBody otherBody = (PlayerBody) collision.gameObject.GetComponent<PlayerBody>();
+			PlayerBody otherBody = collision.gameObject.GetComponent<PlayerBody>();
 			PlayerAvatarScript otherPlayer = otherBody.getOwner();
 			
 			if(onlyTeamColorsAndOwners)
@@ -696,7 +696,7 @@ public class InkDroppletScript : ObjectTopLevelScript
 		}
 		else if(other.transform.CompareTag("Player"))
 		{
-			PlayerBody otherBody = (PlayerBody) other.gameObject.GetComponent<PlayerBody>();
+			PlayerBody otherBody = other.gameObject.GetComponent<PlayerBody>();
 			PlayerAvatarScript otherPlayer = otherBody.getOwner();
 			
 			if(TrailsMode)

@@ -182,7 +182,7 @@ public class InkDroppletSphereScript : MonoBehaviour {
 		for (int i = 0; i < possibleColors.Count; i++) {
 			// Each colour gets numberOfFades fill colours. Each one is applied and its mesh
 			// colours are stored, so allPossibleFadeColors[i][j] is fade step j of colour i.
-			List<Color32> progression = possibleColors[i].getFadeProgression((byte) 255, numberOfFades);
+			List<Color32> progression = possibleColors[i].getFadeProgression(255, numberOfFades);
 				allPossibleFadeColors.Add(new List<Color32[]>());
 			for (int j = 0; j < numberOfFades; j++) {
 				rageSpline.SetFillColor1(progression[j]);		

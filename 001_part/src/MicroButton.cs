@@ -132,7 +132,7 @@ public class MicroButton : MonoBehaviour
 
     public void setColor(Color32 color)
     {
-        background.SetFillColor1((Color)color);
+        background.SetFillColor1(color);
         background.RefreshMesh(false, false, false);
     }
 

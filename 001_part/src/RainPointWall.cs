@@ -31,7 +31,7 @@ public class RainPointWall : MonoBehaviour
     private const int team1WallLayer = 26;
     private const int team2WallLayer = 28;
     
-    private const byte standardTransparency = (byte)70;
+    private const byte standardTransparency = 70;
     private const float maxFadingZoom = 350f;
     private float maximumXZoom;
     private float currentXZoom;
@@ -59,7 +59,7 @@ public class RainPointWall : MonoBehaviour
         this.team = team;
         this.manager = manager;
         Color32 newColor = team.TeamColor.Color;
-        graphics.SetFillColor1(new Color32(newColor.r, newColor.g, newColor.b, (byte)standardTransparency));
+        graphics.SetFillColor1(new Color32(newColor.r, newColor.g, newColor.b, standardTransparency));
         float xZoom = transform.localScale.x;
         Vector3 changeInZoomToDisappear = transform.localScale;
         changeInZoomToDisappear.y = 1;
