@@ -243,7 +243,7 @@ public static class GlobalData
 				minZoom = trailsMinimalMapZoom;
 				maxZoom = GlobalData.trailsMaximumMapZoom;
 			} else if (gameMode == GameMode.RainPlay) {
-				minZoom = 19f;
+				minZoom = rainMinimalMapZoom;
 				maxZoom = GlobalData.rainMaximumMapZoom;
 				
 				// RainPlay sizes by twice the bigger team; teams of 3 and 4 give n = 8. setTeams
@@ -252,7 +252,7 @@ public static class GlobalData
 				n = biggerTeam*2;
 				
 			} else if (gameMode == GameMode.RainPractice) {
-				minZoom = 19f;
+				minZoom = rainMinimalMapZoom;
 				maxZoom = GlobalData.rainMaximumMapZoom;
 				
 				int teamSize = team1.getMembers().Count;

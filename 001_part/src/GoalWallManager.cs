@@ -22,7 +22,7 @@ public class GoalWallManager : MonoBehaviour
     private bool trainingMode;
     private bool wallsBuiltInTrainingMode;
     private bool goldenGoal;
-    private static int numberOfWallsPerSide = 3;
+    private static int numberOfWallsPerSide = normalNumberOfWallsPerSide;
     private float lastPixelPerWorldUnit = -1f;
     private float[] timeOfFirstWallDestroyed = new float[2];
     public bool OneTeamBasicallyLostAlready
@@ -94,7 +94,7 @@ public class GoalWallManager : MonoBehaviour
         }
         else
         {
-            numberOfWallsPerSide = 3;
+            numberOfWallsPerSide = normalNumberOfWallsPerSide;
             for (int i = 0; i < team1WallsList.Count; i++)
             {
                 team1WallsList[i].gameObject.SetActive(true);
@@ -210,13 +210,13 @@ public class GoalWallManager : MonoBehaviour
 
         if (!team2Walls.Contains(goalWall))
         {
-            if (wallsLeftTeam1 == 3)
+            if (wallsLeftTeam1 == normalNumberOfWallsPerSide)
             {
                 timeOfFirstWallDestroyed[0] = Time.time;
             }
             else if (wallsLeftTeam1 == 1)
             {
-                if (numberOfWallsPerSide == 3)
+                if (numberOfWallsPerSide == normalNumberOfWallsPerSide)
                 {
                     if (Time.time - timeOfFirstWallDestroyed[0] < timeForCompleteWallDestructionToAwardAchievement)
                     {
@@ -228,13 +228,13 @@ public class GoalWallManager : MonoBehaviour
         }
         else
         {
-            if (wallsLeftTeam2 == 3)
+            if (wallsLeftTeam2 == normalNumberOfWallsPerSide)
             {
                 timeOfFirstWallDestroyed[1] = Time.time;
             }
             else if (wallsLeftTeam2 == 1)
             {
-                if (numberOfWallsPerSide == 3)
+                if (numberOfWallsPerSide == normalNumberOfWallsPerSide)
                 {
                     if (Time.time - timeOfFirstWallDestroyed[1] < timeForCompleteWallDestructionToAwardAchievement)
                     {

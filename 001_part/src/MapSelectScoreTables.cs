@@ -42,7 +42,7 @@ public class MapSelectScoreTables : MonoBehaviour
 		string mapName = mapPresenter.getCurrentMapIdentifier();
 		string emptyString = string.Empty;
 
-		for (int i = 0; i < 12; i++) 
+		for (int i = 0; i < GlobalData.maximumNumberOfPlayers; i++) 
 		{ 
 			int score = scorePersistanceManager.getScore(i,mapName,MainMenuController.Instance.GameModeMenuPart); 
 			if (score > 0)

@@ -16,7 +16,7 @@ public class OpticalTrailComponent : MonoBehaviour {
 		graphics.RefreshMesh();
 		
 		var fadingColors = new System.Collections.Generic.List<Color32[]>();
-		var fadingColorsCreed = color.getFadeProgression(255, 77);
+		var fadingColorsCreed = color.getFadeProgression(255, OpticalTrailControler.maximumUpdateCounterUntilRespawnOfComponent);
 		for(int i = 0; i < fadingColorsCreed.Count; i++){
 			graphics.SetFillColor1(fadingColorsCreed[i]);
 			graphics.RefreshMesh();

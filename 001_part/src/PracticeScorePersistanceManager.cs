@@ -43,7 +43,7 @@ public class PracticeScorePersistanceManager : MonoBehaviour
 			{
 				List<int> scoresForAllPlayerNumbers = new List<int>();
 				// check if score is in playerPrefs
-				for (int k = 0; k < 12; k++) 
+				for (int k = 0; k < GlobalData.maximumNumberOfPlayers; k++) 
 				{
 					string dataString = getDataString(k,allMaps[j].nameIdentifier,mode);
 					
@@ -131,7 +131,7 @@ public class PracticeScorePersistanceManager : MonoBehaviour
 	{
 		for (int i = 0; i < 4; i++) 
 		{
-			for (int j = 0; j < 12; j++) 
+			for (int j = 0; j < GlobalData.maximumNumberOfPlayers; j++) 
 			{
 				Map randomMap;
 				initializeSingleRandomMapScore(MainMenuController.GameModeMenu.Arena,out randomMap, j);

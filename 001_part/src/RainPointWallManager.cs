@@ -21,7 +21,7 @@ public class RainPointWallManager : MonoBehaviour {
     private bool trainingMode;
     private bool goldenGoal;
 
-    private static int numberOfWallsPerSide = 5;
+    private static int numberOfWallsPerSide = normalNumberOfWallsperSide;
 
     public bool OneTeamBasicallyLostAlready
     {
@@ -101,7 +101,7 @@ public class RainPointWallManager : MonoBehaviour {
         }
         else
         {
-            numberOfWallsPerSide = 5;
+            numberOfWallsPerSide = normalNumberOfWallsperSide;
             for (int i = 0; i < team1WallsList.Count; i++)
             {
                 team1WallsList[i].gameObject.SetActive(true);

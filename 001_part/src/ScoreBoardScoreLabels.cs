@@ -180,7 +180,7 @@ public class ScoreBoardScoreLabels : MonoBehaviour {
 			int timeAdder=0;
 
 			//instantinte 12 labels
-			for(int i= 0; i<12;i++){
+			for(int i= 0; i<GlobalData.maximumNumberOfPlayers;i++){
 				GameObject newScoreLabel;
 
 				newScoreLabel = GameObject.Instantiate(freeForAllScoreLabelPrefab.gameObject)as GameObject;

@@ -201,7 +201,7 @@ public class UniversalGameController : MonoBehaviour
 
     internal bool All12PlayersOrbiting()
     {
-        if ((activeAvatars.Count == 12) && GameIsRunningPlayersAreMoving())
+        if ((activeAvatars.Count == GlobalData.maximumNumberOfPlayers) && GameIsRunningPlayersAreMoving())
         {
             foreach (PlayerAvatarScript avatar in playerAvatars)
             {
@@ -1059,7 +1059,7 @@ public class UniversalGameController : MonoBehaviour
         {
             TestForModificationAchievement();
 
-            if ((currentGameMode == GameMode.ArenaPlay) && (playerAvatars.Count == 12) && (winningPerson != null) && !winningPerson.Avatar.hasEverDiedThisGame() && !IsAnyModificationActive())
+            if ((currentGameMode == GameMode.ArenaPlay) && (playerAvatars.Count == GlobalData.maximumNumberOfPlayers) && (winningPerson != null) && !winningPerson.Avatar.hasEverDiedThisGame() && !IsAnyModificationActive())
             {
                 steamStatsAndAchievements.SetImmortalAchievedThisGame();
             }    
