@@ -13,8 +13,8 @@ public class BouncingBall : MonoBehaviour {
     {
         graphic = GetComponentInChildren<BouncingBallGraphic>();
         graphic.CustomStart();
-        Vector3 velocity1 = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), 0);
-        GetComponent<Rigidbody>().velocity = velocity1.normalized * speed;
+        Vector3 direction = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), 0);
+        GetComponent<Rigidbody>().velocity = direction.normalized * speed;
     }
 
     void Update () {

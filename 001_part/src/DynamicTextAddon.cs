@@ -23,13 +23,13 @@ public class DynamicTextAddon : MonoBehaviour {
         if (lastNumberOfCharactersInString != newText.Length) {
 			//wenn sich die anzahl der Zeichen aendert, dann muss neu zentriert werden, dafuer generiere ich zuerst einen Text mit der richtigen anzahl zeichen und lasse die position bestimmen.
 			
-			char[] originalChars = new char[newText.Length];
-			for(int i = 0; i < originalChars.Length; i++) {
-				originalChars[i] = '0';
+			char[] placeholderChars = new char[newText.Length];
+			for(int i = 0; i < placeholderChars.Length; i++) {
+				placeholderChars[i] = '0';
 			}
-			string anotherText = new string(originalChars);
+			string placeholderText = new string(placeholderChars);
 
-			text.SetText(anotherText);
+			text.SetText(placeholderText);
 			text.Update();
 			
 			Bounds rendererBounds = fontRendererForCenterCorrection.bounds;

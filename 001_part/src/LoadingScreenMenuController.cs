@@ -247,25 +247,25 @@ public class LoadingScreenMenuController : MonoBehaviour
 		AudioManager.musicVolume = MusicVolumeDataController.getCurrentlySetVolume ();
 		if (AudioManager.musicVolume == 0)
 			return;
-		SoundConnection x = SoundManager.CreateSoundConnection(mainMenuMusicEvent.triggerEvent.ToString() + 0,mainMenuMusicEvent.playMethod,mainMenuMusicEvent.music.ToArray());
+		SoundConnection connection = SoundManager.CreateSoundConnection(mainMenuMusicEvent.triggerEvent.ToString() + 0,mainMenuMusicEvent.playMethod,mainMenuMusicEvent.music.ToArray());
 		
-		SoundManager.AddSoundConnection(x);
-		if(x != null && x.soundsToPlay.Count > 0)
+		SoundManager.AddSoundConnection(connection);
+		if(connection != null && connection.soundsToPlay.Count > 0)
 		{
 			SoundManager.SetCrossDuration(1.3f);
 			SoundManager.SetVolumeMusic(mainMenuMusicEvent.volume * AudioManager.musicVolume * 0.5f);
-			SoundManager.PlayConnection(x,false,0); //i tried doing this during fade of logo, but then the cross fade effect sounded slower.
+			SoundManager.PlayConnection(connection,false,0); //i tried doing this during fade of logo, but then the cross fade effect sounded slower.
 			
 			SoundManager.SetCrossDuration(mainMenuMusicEvent.fadeTimeToEvent);
-			SoundManager.PlayConnection(x,false,0);
+			SoundManager.PlayConnection(connection,false,0);
 			
 			AudioManager.nextCrossDuration = mainMenuMusicEvent.fadeTimeWithinEvent;
 			
 			SoundManager.Instance.OnSongEnd = null;
 			SoundManager.SetCrossDuration(AudioManager.nextCrossDuration);
-			SoundManager.PlayConnection(x,false,0);
+			SoundManager.PlayConnection(connection,false,0);
 		
-			AudioManager.currentConnection = x;
+			AudioManager.currentConnection = connection;
 		}
 
 		

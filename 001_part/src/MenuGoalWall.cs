@@ -12,9 +12,9 @@ public class MenuGoalWall : MonoBehaviour
     public void updateMeshes()
     {
         DensityAndAliasingChooser chooser = DensityAndAliasingChooser.GetGoalChooser();
-        float changesInLocalScaleX = spline.transform.lossyScale.x;
+        float worldUnitsWide = spline.transform.lossyScale.x;
         float pixelsPerWorldUnit = Screen.height / 500f;
-        float sizeInPixels = changesInLocalScaleX * pixelsPerWorldUnit;
+        float sizeInPixels = worldUnitsWide * pixelsPerWorldUnit;
         DensityAndAliasingData dataChosen = chooser.getBestDensityAndAliasingDataFor(sizeInPixels);
         spline.VertexDensity = dataChosen.VertexDensity;
         spline.SetAntialiasingWidth(dataChosen.AliasingWidth);

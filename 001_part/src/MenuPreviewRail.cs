@@ -23,17 +23,17 @@ public class MenuPreviewRail : MonoBehaviour {
         {
             DensityAndAliasingChooser chooser = DensityAndAliasingChooser.getRailChooser();
 
-            float effectiveChordLength = mainCircle.transform.lossyScale.x;
-            float viewportChordLength = avatarScaleFactor * (Screen.height / screenHeightInWorldUnits);
-            float unitToViewportConversionFactor = effectiveChordLength * viewportChordLength;
-            DensityAndAliasingData data = chooser.getBestDensityAndAliasingDataFor(unitToViewportConversionFactor);
+            float scaleLength = mainCircle.transform.lossyScale.x;
+            float pixelPerWorldUnit = avatarScaleFactor * (Screen.height / screenHeightInWorldUnits);
+            float scaleLengthInPixel = scaleLength * pixelPerWorldUnit;
+            DensityAndAliasingData data = chooser.getBestDensityAndAliasingDataFor(scaleLengthInPixel);
             mainCircle.VertexDensity = data.VertexDensity;
             mainCircle.antiAliasingWidth = data.AliasingWidth;
             mainCircle.RefreshMesh();
 
-            effectiveChordLength = centerCircle.transform.lossyScale.x;
-            unitToViewportConversionFactor = effectiveChordLength * viewportChordLength;
-            data = chooser.getBestDensityAndAliasingDataFor(unitToViewportConversionFactor);
+            scaleLength = centerCircle.transform.lossyScale.x;
+            scaleLengthInPixel = scaleLength * pixelPerWorldUnit;
+            data = chooser.getBestDensityAndAliasingDataFor(scaleLengthInPixel);
             centerCircle.VertexDensity = data.VertexDensity;
             centerCircle.antiAliasingWidth = data.AliasingWidth;
             centerCircle.RefreshMesh();

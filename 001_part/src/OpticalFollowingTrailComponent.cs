@@ -148,8 +148,8 @@ public class OpticalFollowingTrailComponent : MonoBehaviour {
 	}
 
 	public void adjustDistanceToCenter(float mainCircleZoomFactor) {
-		var averageDiff = avatarToFollow.transform.localPosition - lastDistanceToAvatarToFollow;
-		transform.localPosition = new Vector3(averageDiff.x, averageDiff.y, 0);
+		var newPosition = avatarToFollow.transform.localPosition - lastDistanceToAvatarToFollow;
+		transform.localPosition = new Vector3(newPosition.x, newPosition.y, 0);
 	}
 
 	internal void takeInitialPosition(Vector3 position, Vector3 eulerAngles, Vector3 avatarPosition) {

@@ -55,10 +55,10 @@ public class OpticalFollowingTrailController : MonoBehaviour {
 				
 				GameObject trailArrow = Instantiate(originalTrailComponent.gameObject) as GameObject;
 				trailArrow.transform.parent = transform;
-				OpticalFollowingTrailComponent controller = trailArrow.GetComponent<OpticalFollowingTrailComponent>();
-				controller.DistanceToAvatar = distanceToAvatarTemp;
+				OpticalFollowingTrailComponent component = trailArrow.GetComponent<OpticalFollowingTrailComponent>();
+				component.DistanceToAvatar = distanceToAvatarTemp;
 				
-				trailComponents.Add(controller);
+				trailComponents.Add(component);
 			}
 			
 			Color32 lastCircleColor = playerBody.owner.color;

@@ -16,9 +16,9 @@ public class OpticalTrailComponent : MonoBehaviour {
 		graphics.RefreshMesh();
 		
 		var fadingColors = new System.Collections.Generic.List<Color32[]>();
-		var fadingColorsCreed = color.getFadeProgression(255, OpticalTrailControler.maximumUpdateCounterUntilRespawnOfComponent);
-		for(int i = 0; i < fadingColorsCreed.Count; i++){
-			graphics.SetFillColor1(fadingColorsCreed[i]);
+		var fadeProgression = color.getFadeProgression(255, OpticalTrailControler.maximumUpdateCounterUntilRespawnOfComponent);
+		for(int i = 0; i < fadeProgression.Count; i++){
+			graphics.SetFillColor1(fadeProgression[i]);
 			graphics.RefreshMesh();
 			
 			fadingColors.Add(graphics.Mfilter.mesh.colors32);

@@ -17,15 +17,15 @@ public class PlaceRailBetweenTwoRails : MonoBehaviour {
 			float rail1OuterCapDistance = 10f*rail1.localScale.x;
 			float rail2OuterCapDistance = 10f*rail2.localScale.x;
 			
-			Vector2 rail1TacticalPosition = rail1Position+direction.normalized*rail1OuterCapDistance;
-			Vector2 rail2TacticalPosition = rail2Position-direction.normalized*rail2OuterCapDistance;
+			Vector2 rail1OuterCapPosition = rail1Position+direction.normalized*rail1OuterCapDistance;
+			Vector2 rail2OuterCapPosition = rail2Position-direction.normalized*rail2OuterCapDistance;
 			
-			Debug.Log(Vector2.Distance(rail1Position, rail1TacticalPosition));
-			Debug.Log(Vector2.Distance(rail2Position, rail2TacticalPosition));
+			Debug.Log(Vector2.Distance(rail1Position, rail1OuterCapPosition));
+			Debug.Log(Vector2.Distance(rail2Position, rail2OuterCapPosition));
 			
-			Vector2 direction2 = rail2TacticalPosition -  rail1TacticalPosition;
+			Vector2 direction2 = rail2OuterCapPosition -  rail1OuterCapPosition;
 			
-			Vector2 newCenterPosition = rail1TacticalPosition + direction2/2f;
+			Vector2 newCenterPosition = rail1OuterCapPosition + direction2/2f;
 			
 			centerRail.localPosition = new Vector3(newCenterPosition.x, newCenterPosition.y, centerRail.localPosition.z);
 		}

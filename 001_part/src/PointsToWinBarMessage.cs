@@ -40,20 +40,20 @@ public class PointsToWinBarMessage : MonoBehaviour {
 		int pointsToWinRound = GlobalData.getPointsToWinRound();
 
 		bool tooCloseToCall = false;
-		bool showMessage = false;
+		bool leaderHasWon = false;
 
 		if (firstPlacePoints >= pointsToWinRound) {
 			//leader has won
 
 			if (firstPlacePoints > secondPlacePoints + 1) {
-				showMessage = true;
+				leaderHasWon = true;
 			} else {
 				tooCloseToCall = true;
 			}
 
 		}
 
-		if (showMessage) {
+		if (leaderHasWon) {
 			hide();
 			return;
 		}

@@ -17,7 +17,7 @@ public class ResumeButton : MonoBehaviour {
     void OnPress(bool isPressed){
         if(enabled){
             if(isPressed && trigger == Trigger.OnPress  ||  !isPressed && trigger == Trigger.OnRelease){
-                openPauseMenu();
+                closePauseMenu();
             }
         }
 	}
@@ -25,12 +25,12 @@ public class ResumeButton : MonoBehaviour {
 	void OnClick(){
         if(enabled){
             if(trigger == Trigger.OnClick){
-                openPauseMenu();
+                closePauseMenu();
             }
         }
 	}
 	
-    void openPauseMenu(){
+    void closePauseMenu(){
         GlobalData.unPauseGame();
 		
 		pauseMenu.SetActive(false);

@@ -234,16 +234,16 @@ public class ScoreBoardFinalMessage : MonoBehaviour {
             newRecord = true;
 
         } else {
-            string displayText2;
+            string noRecordText;
             if (GlobalData.getCurrentNumberOfPlayers() > 1) {
-                displayText2 = LocalizationManager.GetTermTranslation(practiceNoRecordMultiPlayer.Term);
+                noRecordText = LocalizationManager.GetTermTranslation(practiceNoRecordMultiPlayer.Term);
 
             } else {
-                displayText2 = LocalizationManager.GetTermTranslation(practiceNoRecordSinglePlayer.Term);
+                noRecordText = LocalizationManager.GetTermTranslation(practiceNoRecordSinglePlayer.Term);
             }
-            displayText2 = displayText2.Replace("XXX", oldRecord.ToString());
+            noRecordText = noRecordText.Replace("XXX", oldRecord.ToString());
 
-            secondLine.SetText(displayText2);
+            secondLine.SetText(noRecordText);
         }
 
         secondLine.color = GlobalColors.Black.Color;
