@@ -114,8 +114,6 @@ public class FreeForAllScoreLabel : MonoBehaviour, System.IComparable<FreeForAll
 	}
 
 	void setXRotation (float rotation) {
-		Vector3 eulerAngle = transform.localEulerAngles;
-		eulerAngle.x = rotation;
 		// The y and z angles are always reset to zero.
 		transform.localEulerAngles = new Vector3(rotation, 0, 0);
 	}
@@ -162,8 +160,6 @@ public class FreeForAllScoreLabel : MonoBehaviour, System.IComparable<FreeForAll
 	}
 
 	internal void setNewScoreAndShowBonus() {
-		var oldScore = player.Score - player.ScoreGainedThisRound;
-
 		updateLabels();
 
 		// Bonus view on and total off, the starting face for rotateToCurrentScore.

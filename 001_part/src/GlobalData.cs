@@ -416,8 +416,7 @@ public static class GlobalData
 			Vector2 horizontalEndsAreLimiting = new Vector2();
 			horizontalEndsAreLimiting.x = currentRelativeBorder;
 			
-			float count = aspectRatioOfGameBorderB * innerWidth;
-			float resultHeight = count  / aspectRatioOfGameBorderA  ;
+			float resultHeight = (aspectRatioOfGameBorderB * innerWidth) / aspectRatioOfGameBorderA;
 			
 			float heightBlockedByHorizontalBorders = Screen.height - resultHeight;
 			float verticalPercentageBlockedByHorizontalBorders = heightBlockedByHorizontalBorders / Screen.height;

@@ -60,12 +60,6 @@ public class RainPointWall : MonoBehaviour
         this.manager = manager;
         Color32 newColor = team.TeamColor.Color;
         graphics.SetFillColor1(new Color32(newColor.r, newColor.g, newColor.b, standardTransparency));
-        float xZoom = transform.localScale.x;
-        Vector3 changeInZoomToDisappear = transform.localScale;
-        changeInZoomToDisappear.y = 1;
-        changeInZoomToDisappear.z = 1;
-        changeInZoomToDisappear.x = xZoom;
-        changeInZoomToDisappear.x = xZoom / (float)maximumStepsToDisappear;
         zoomChangeDisappear = new Vector3((maxFadingZoom - 1f) / (float)maximumStepsToDisappear, (maxFadingZoom - 1f) / (float)maximumStepsToDisappear, 0);
         gameObject.SetActive(true);
         graphics.RefreshMesh(false, false, false);

@@ -1,8 +1,7 @@
 /*
- * A component with only an empty public constructor and no behaviour.
+ * A component with no behaviour.
  */
 using UnityEngine;
 
 public class makeLateNormals : MonoBehaviour {
-    public makeLateNormals() { }
 }

@@ -4,8 +4,7 @@ public class sizeControllerRainbowArena : MonoBehaviour {
 
 	public void init(){
 		//the real awake method is blocked so the initialization of the game is done before all awake methods are called((for correctness)
-		float mapSize = GlobalData.getMapZoom();
-		float newScale = mapSize;
+		float newScale = GlobalData.getMapZoom();
 		transform.localScale = new Vector3( newScale, newScale, 1);
 	}
 }
