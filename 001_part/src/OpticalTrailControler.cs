@@ -5,7 +5,7 @@ public class OpticalTrailControler : MonoBehaviour {
 	const int numberOfComponents = 7;
 	const int delayBetweenComponentsInFrames = 11;
 	
-	public const int maximumUpdateCounterUntilRespawnOfComponent = 77;	//Also look at the maximum value of the colors array!
+	public const int maximumUpdateCounterUntilRespawnOfComponent = 77;
 	
 	public OpticalTrailComponent originalTrailComponent;
 	public PlayerBody playerBody;
